@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+
+using UnityEngine.Analytics;
+
+/// <summary>
+/// Thin wrapper over Unity Analytics that drops every event until Init has run.
+/// </summary>
+public static class Analytics
+{
+    private static bool isInitialized;
+
+    private const string CUSTOM_EVENT_BUILD = "BUILD";
+    private const string CUSTOM_EVENT_RESEARCH = "RESEARCH";
+    private const string CUSTOM_EVENT_MISSION_END = "MISSION_END";
+
+    private const string SUCCESS_KEY = "WIN";
+    private const string RESEARCH_KEY = "RESEARCH_NAME";
+    private const string MISSION_KEY = "MISSION";
+    private const string STATS_KEY = "STATS";
+    private const string TIME_KEY = "TIME";
+    private const string NODE_KEY = "NODE";
+    private const string DIFFICULTY_KEY = "DIFFICULTY";
+
+    public static void Init()
+    {
+        // The device identifier becomes the analytics user id, so events are grouped per device.
+        UnityEngine.Analytics.Analytics.SetUserId(UnityEngine.SystemInfo.deviceUniqueIdentifier);
+        // Needs MissionStats.Instance to exist when Init runs.
+        MissionStats.Instance.onMissionEndStats += SendMissionEndData;
+        isInitialized = true;
+    }
+
+    public static void Dispose()
+    {
+        if (MissionStats.Instance != null)
+        {
+            MissionStats.Instance.onMissionEndStats -= SendMissionEndData;
+        }
+
+        // Once this is cleared, events logged later are dropped quietly.
+        isInitialized = false;
+    }
+
+    public static void LogEvent(string eventName)
+    {
+        if (isInitialized == false)
+            return;
+
+        UnityEngine.Analytics.Analytics.CustomEvent(eventName);
+    }
+
+    public static void LogEvent(string eventName, IDictionary<string, object> eventData)
+    {
+        if (isInitialized == false)
+            return;
+
+        UnityEngine.Analytics.Analytics.CustomEvent(eventName, eventData);
+    }
+
+    /// <summary>
+    /// Sends one MISSION_END event with the mission key, difficulty, result and stats as JSON.
+    /// </summary>
+    private static void SendMissionEndData(bool success, MissionStats stats)
+    {
+        var customEventWithPrefix = CUSTOM_EVENT_MISSION_END;
+        var eventData = new Dictionary<string, object>();
+
+        eventData.Add(MISSION_KEY, Game.Instance.missions.CurrentMissionKey);
+        // Difficulty is sent as a string rather than as a number.
+        eventData.Add(DIFFICULTY_KEY, Difficulty.DifficultyValue.ToString());
+        eventData.Add(SUCCESS_KEY, success);
+        eventData.Add(STATS_KEY, stats.ToJSON());
+
+        LogEvent(customEventWithPrefix, eventData);
+    }
+
+    /// <summary>
+    /// BUILD event carrying the mission key and the node type name.
+    /// </summary>
+    private static void SendNodeBuildedData(NodeBehaviour node)
+    {
+        var customEventWithPrefix = CUSTOM_EVENT_BUILD;
+        var eventData = new Dictionary<string, object>();
+
+        eventData.Add(MISSION_KEY, Game.Instance.missions.CurrentMissionKey);
+        eventData.Add(NODE_KEY, node.ObjectType.ToString());
+
+        LogEvent(customEventWithPrefix, eventData);
+    }
+
+    /// <summary>
+    /// RESEARCH event carrying the research name.
+    /// </summary>
+    private static void SendResearchData(ResearchType reserarch)
+    {
+        var customEventWithPrefix = CUSTOM_EVENT_RESEARCH;
+        var eventData = new Dictionary<string, object>();
+
+        eventData.Add(RESEARCH_KEY, reserarch.ToString());
+
+        LogEvent(customEventWithPrefix, eventData);
+    }
+}

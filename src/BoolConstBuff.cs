@@ -1,0 +1,12 @@
+/// <summary>
+/// Buff over bool characteristics.
+/// </summary>
+public class BoolConstBuff : Buff<bool>
+{
+    public bool newValue;
+
+    public override bool Buffed (bool value)
+    {
+        return true;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty subclass of Image, adds nothing.
+/// </summary>
+public class CustomImage : Image {
+
+}

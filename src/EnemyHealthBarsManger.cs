@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class EnemyHealthBarsManger : BarsManger<SpaceObjectBehaviour>
+{
+    [SerializeField]
+    private AbstractObjectBar healthBar;
+
+    private void OnEnable()
+    {
+        Game.Instance.map.onEnemyAdded += SubscribeHealthBar;
+
+        // Only spaceships already present get bars, while later additions of any type do.
+        Game.Instance.map.EnemiesObjects.ForEach((s) =>
+        {
+            BaseSpaceshipBehaviour spaceship = s as BaseSpaceshipBehaviour;
+            if (spaceship != null)
+            {
+                SubscribeHealthBar(s);
+            }
+        });
+
+        Game.Instance.map.onEnemyRemoved += UnsubscribeHealthBar;
+    }
+
+    private void OnDisable()
+    {
+        if (Game.Instance != null)
+        {
+            Game.Instance.map.onEnemyAdded -= SubscribeHealthBar;
+            Game.Instance.map.onEnemyRemoved -= UnsubscribeHealthBar;
+        }
+    }
+
+    private void SubscribeHealthBar(SpaceObjectBehaviour spaceObject)
+    {
+        spaceObject.onHealthChanged += UpdateBar;
+    }
+
+    private void UnsubscribeHealthBar(SpaceObjectBehaviour spaceObject)
+    {
+        spaceObject.onHealthChanged -= UpdateBar;
+        RemoveObjectBar(spaceObject);
+    }
+
+    private void UpdateBar(SpaceObjectBehaviour spaceObject)
+    {
+        // Cast to float avoids integer division, which would give 0 for any partial health.
+        UpdateBar(spaceObject, spaceObject.Health / (float)spaceObject.MaxHealth);
+    }
+
+    protected override AbstractObjectBar CreateBar(SpaceObjectBehaviour spaceObj)
+    {
+        AbstractObjectBar bar = PoolManager.GetFromPool<AbstractObjectBar>(healthBar, Game.Instance.map);
+        bar.Init(spaceObj.transform);
+        return bar;
+    }
+}

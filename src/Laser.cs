@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to WeaponStructure.
+/// </summary>
+public class Laser : WeaponStructure
+{
+}

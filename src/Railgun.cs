@@ -1,0 +1,5 @@
+/// <summary>
+/// Uses WeaponStructure behaviour unchanged.
+/// </summary>
+public class Railgun : WeaponStructure {
+}

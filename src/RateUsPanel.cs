@@ -1,0 +1,18 @@
+public class RateUsPanel : UIPanel
+{
+	private RateGameAction rateAction;
+
+	public void Show(RateGameAction n_rateAction)
+	{
+		rateAction = n_rateAction;
+	}
+
+	public void RateButtonClick()
+	{
+		// Without an action the panel just closes.
+		if (rateAction != null)
+			rateAction.Rate();
+
+		Hide();
+	}
+}

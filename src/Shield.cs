@@ -1,0 +1,5 @@
+/// <summary>
+/// Adds no behaviour beyond NodeBehaviour.
+/// </summary>
+public class Shield : NodeBehaviour {
+}
