@@ -42,7 +42,9 @@ public enum GameMode
 {
 	NONE,
 	CAMPAIGN,
-	SURVIVAL
+	SURVIVAL,
+	TUTORIAL,
+	DIALY_TRIAL
 }
 
 public enum LineStyle
@@ -52,7 +54,8 @@ public enum LineStyle
 	HIGHLIGHTED,
 	FORBIDDEN,
 	INACTIVE,
-	DOTTED
+	DOTTED,
+	ACTIVE
 }
 
 public enum LocalizationLanguageKey

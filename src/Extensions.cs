@@ -4,12 +4,12 @@ public static class Extensions
 {
     public const float EPS = 0.001f;
 
-    public static float SqrDistance(Vector2 a, Vector2 b)
+    public static float SqrDistance(this Vector2 a, Vector2 b)
     {
         return Vector2.SqrMagnitude(b - a);
     }
 
-    public static float SqrDistance(MonoBehaviour a, MonoBehaviour b)
+    public static float SqrDistance(this MonoBehaviour a, MonoBehaviour b)
     {
         return SqrDistance(a.transform.position, b.transform.position);
     }

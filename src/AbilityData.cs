@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// One ability: its type, button icon, cooldown in game seconds and the phantom that places it.
+/// </summary>
+[System.Serializable]
+public class AbilityData
+{
+    public AbilityType type;
+    public Sprite icon;
+    public float coolDown;
+    public Phantom phantom;
+}

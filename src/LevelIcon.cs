@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Level badge prefab, with one sprite for each level.
+/// </summary>
+public class LevelIcon : ObjectLevelUI
+{
+    public Sprite[] levelSprites;
+}
