@@ -98,6 +98,9 @@ namespace Host
             new[] { "D_RETRANSLATOR_1", "The beacon is ours.", "Маяк наш.", "Das Leuchtfeuer gehört uns.", "La balise est à nous." },
             new[] { "D_RETRANSLATOR_2", "Hold it.", "Удержите его.", "Halte es.", "Tenez-la." },
             new[] { "Survival", "Daily survival", "Ежедневное выживание", "Tägliches Überleben", "Survie du jour" },
+            new[] { "Mission_Protect_Ally_Ship", "Protect the ally ship", "Защита союзного корабля", "Schutz des Verbündeten", "Protéger l'allié" },
+            new[] { "MissionTest", "Test mission", "Тестовая миссия", "Testmission", "Mission de test" },
+            new[] { "MissionTestEnemies", "Test enemies", "Тест врагов", "Feindtest", "Test des ennemis" },
         };
 
         private static readonly string[] WeaponDescription = { "Damage {0}{1} every {2}{3} s, range {4}{5}, energy {6}{7} a shot. Health {8}{9}.", "Урон {0}{1} каждые {2}{3} с, дальность {4}{5}, энергия {6}{7} за выстрел. Прочность {8}{9}.", "Schaden {0}{1} alle {2}{3} s, Reichweite {4}{5}, Energie {6}{7} pro Schuss. Leben {8}{9}.", "Dégâts {0}{1} toutes les {2}{3} s, portée {4}{5}, énergie {6}{7} par tir. Vie {8}{9}." };
@@ -113,7 +116,7 @@ namespace Host
             {
                 var file = new StringBuilder();
                 foreach (var row in Texts) file.Append(row[0]).Append(" = ").Append(row[column + 1]).Append('\n');
-                foreach (var mission in Missions.Keys) file.Append(mission).Append(" = ").Append(MissionWord[column]).Append(' ').Append(mission.Replace("Mission_", string.Empty).Replace('_', '.')).Append('\n');
+                foreach (var mission in Missions.Keys.Where(k => k.StartsWith("Mission_") && char.IsDigit(k[8]))) file.Append(mission).Append(" = ").Append(MissionWord[column]).Append(' ').Append(mission.Replace("Mission_", string.Empty).Replace('_', '.')).Append('\n');
                 foreach (var type in new[] { "LASER", "IMPULSE_GUN", "MISSLE_LOUNCHER" }) file.Append(type).Append("_DESC = ").Append(WeaponDescription[column]).Append('\n');
                 foreach (var type in new[] { "REPAIR_STATION", "SHIELD", "ALLY_TRANSPORT_SHIP", "CARGO_SHIP", "RETRANSLATOR", "RESOURCE_ASTEROID" }) file.Append(type).Append("_DESC = ").Append(PlainDescription[column]).Append('\n');
                 foreach (var type in new[] { "LASER_SHIP", "SMALL_LASER_SHIP", "MISSILE_SHIP", "HEAVY_LASER_SHIP", "HEAVY_MISSILE_SHIP", "MOTHER_SHIP", "ALLY_LASER_SHIP" }) file.Append(type).Append("_DESC = ").Append(ShipDescription[column]).Append('\n');

@@ -185,6 +185,7 @@ namespace Host
                 new Dropdown.OptionData("EASY"), new Dropdown.OptionData("NORMAL"), new Dropdown.OptionData("HARD")
             };
             Localized(difficulty.transform, "Label", "DIFFICULTY");
+            difficulty.captionText = Label(difficulty.transform, "Caption", string.Empty);
 
             var planet = Obj("Planet", t);
             planet.Add<UIMeshRenderer>();

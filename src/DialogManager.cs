@@ -36,9 +36,16 @@ public class DialogManager : MonoBehaviour
         return currentDialog;
     }
 
+    /// <summary>
+    /// Drops the queue and closes the dialog on screen.
+    /// </summary>
     public void Reset()
     {
         queue.Clear();
         currentDialog = null;
+
+        var screen = MonoSingletone<UIController>.Instance.dialogScreen;
+        if (screen.gameObject.activeSelf)
+            screen.Hide();
     }
 }

@@ -60,6 +60,7 @@ public class GameUIScreen : CanvasUIPanel
         inputs.onDraggingControlsEnabled += OnDraggingControlsEnabled;
 
         speedToggle.onValueChanged = OnSpeedChanged;
+        GameTime.onScaleChanged += OnScaleChanged;
         UpdateEnergy(game.energyCounter.Capacity, game.energyCounter.Energy);
         UpdateResources(ResourceType.MINERAL, game.resources.Count(ResourceType.MINERAL));
         CreateButtons();
@@ -88,6 +89,7 @@ public class GameUIScreen : CanvasUIPanel
             inputs.onDraggingControlsEnabled -= OnDraggingControlsEnabled;
         }
 
+        GameTime.onScaleChanged -= OnScaleChanged;
         DisposeButtons();
     }
 
@@ -222,5 +224,14 @@ public class GameUIScreen : CanvasUIPanel
     private void OnSpeedChanged(bool normalSpeed)
     {
         GameTime.Scale = normalSpeed ? 1.0f : FAST_SPEED;
+    }
+
+    /// <summary>
+    /// Keeps the toggle on the speed that a restart or another caller set; a pause leaves it.
+    /// </summary>
+    private void OnScaleChanged(float scale)
+    {
+        if (scale > 0)
+            speedToggle.Value = scale < FAST_SPEED;
     }
 }

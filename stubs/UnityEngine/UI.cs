@@ -113,6 +113,7 @@ namespace UnityEngine.UI
         public const string LIST_NAME = "Dropdown List";
 
         [SerializeField] private int m_Value;
+        public Text captionText;
         public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
 
@@ -123,8 +124,21 @@ namespace UnityEngine.UI
             {
                 if (value == m_Value || options.Count == 0) return;
                 m_Value = Mathf.Clamp(value, 0, options.Count - 1);
+                RefreshShownValue();
                 onValueChanged.Invoke(m_Value);
             }
+        }
+
+        /// <summary>Shows the chosen option's text in the caption.</summary>
+        public void RefreshShownValue()
+        {
+            if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text;
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            RefreshShownValue();
         }
 
         /// <summary>Opens the list: one child object a option, named "Item i: text".</summary>

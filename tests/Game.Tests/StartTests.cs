@@ -1,6 +1,7 @@
+using System.IO;
 using Xunit;
 
-namespace Game.Tests
+namespace Tests
 {
     public class StartTests
     {
@@ -18,6 +19,23 @@ namespace Game.Tests
                 Assert.False(video.activeSelf);
                 Assert.Contains("UI/MainMenu/Campaign/Text: Campaign", screen);
                 Assert.Empty(host.Errors);
+            }
+        }
+
+        [Fact]
+        public void QuitAsksFirstAndSavesOnConfirm()
+        {
+            using (var host = new TestHost())
+            {
+                Assert.Contains("UI/Confirmation/Text: Quit the game?", host.Run("wait 4", "click UI/MainMenu/Exit", "screen"));
+
+                host.Run("click UI/Confirmation/Cancel", "wait 1");
+                Assert.True(host.Host.Running);
+                Assert.False(host.Host.Find("UI/Confirmation").activeSelf);
+
+                Assert.Contains("Save game progress", host.Run("click UI/MainMenu/Exit", "click UI/Confirmation/Confirm"));
+                Assert.False(host.Host.Running);
+                Assert.True(File.Exists(Path.Combine(host.DataPath, "NORMAL.sav")));
             }
         }
     }

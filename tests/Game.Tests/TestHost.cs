@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Game.Tests
+namespace Tests
 {
     /// <summary>
     /// Starts the host in-process on its own data folder and feeds it input lines, as a player
@@ -42,11 +42,11 @@ namespace Game.Tests
         private static void SetStatic(Type type, string field, object value) =>
             type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
 
-        /// <summary>Runs the lines and returns what they printed.</summary>
+        /// <summary>Runs the lines, each argument one or more, and returns what they printed.</summary>
         public string Run(params string[] lines)
         {
             var start = output.GetStringBuilder().Length;
-            foreach (var line in lines) Host.Run(line);
+            foreach (var line in string.Join("\n", lines).Split('\n')) Host.Run(line);
             return output.ToString().Substring(start);
         }
 
