@@ -206,6 +206,11 @@ namespace Host
             EnergyStation Station(int level)
             {
                 var s = Node<EnergyStation>(SpaceObjectType.ENERGY_STATION, level, 150, true);
+                var drone = s.gameObject.Add<RepairDroneFeature>();
+                drone.research = ResearchType.REPAIR_DRONE;
+                drone.processType = ProcessType.REPAIR_DRONE_BUILDING;
+                drone.energyCost = 3;
+                drone.mineralsCost = 40;
                 s.Set("m_capacity", 20f * level);
                 s.energyProducingCooldown = 1;
                 s.energyPerProductionCycle = level;
@@ -245,18 +250,14 @@ namespace Host
             }
             Data(SpaceObjectType.MINER, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (50, 3, MinerLevel(1)), (80, 5, MinerLevel(2)), (120, 7, MinerLevel(3)));
 
+            // Repair stations and shields make no links, so they take no energy to build.
             RepairStation Repair(int level)
             {
                 var r = Node<RepairStation>(SpaceObjectType.REPAIR_STATION, level, 80, true);
-                var drone = r.gameObject.Add<RepairDroneFeature>();
-                drone.research = ResearchType.REPAIR_DRONE;
-                drone.processType = ProcessType.REPAIR_DRONE_BUILDING;
-                drone.energyCost = 3;
-                drone.mineralsCost = 40;
                 r.gameObject.Serialized();
                 return r;
             }
-            Data(SpaceObjectType.REPAIR_STATION, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (70, 4, Repair(1)), (100, 6, Repair(2)));
+            Data(SpaceObjectType.REPAIR_STATION, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (70, 0, Repair(1)), (100, 0, Repair(2)));
 
             Shield ShieldLevel(int level)
             {
@@ -264,7 +265,7 @@ namespace Host
                 s.gameObject.Serialized();
                 return s;
             }
-            Data(SpaceObjectType.SHIELD, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (60, 3, ShieldLevel(1)), (90, 4, ShieldLevel(2)));
+            Data(SpaceObjectType.SHIELD, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (60, 0, ShieldLevel(1)), (90, 0, ShieldLevel(2)));
 
             WeaponStructure LaserLevel(int level)
             {
