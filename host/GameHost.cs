@@ -138,14 +138,24 @@ namespace Host
 
         private static GameObject[] SceneRoots() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects();
 
+        /// <summary>A tap on a UI object: the touch begins and ends at the middle of the screen,
+        /// over that object, and the click reaches it on the frame the touch ends.</summary>
         private void Click(string path)
         {
             var target = Find(path);
             if (target == null || !target.activeInHierarchy)
+            {
                 output.WriteLine("No active object at " + path);
-            else if (!EventSystem.Click(target))
-                output.WriteLine("Nothing to click at " + path);
+                return;
+            }
+            var middle = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+            EventSystem.PointAt(target);
+            Input.SetTouch(middle, TouchPhase.Began);
             Frames(1);
+            Input.SetTouch(middle, TouchPhase.Ended);
+            Frames(1);
+            if (!EventSystem.LastClickHandled) output.WriteLine("Nothing to click at " + path);
+            EventSystem.PointAt(null);
         }
 
         /// <summary>Prints every active object under the UI root that has a text, as PATH: text.</summary>

@@ -251,7 +251,8 @@ namespace Host
 
             private BaseSpaceshipBehaviour ShipPrefab(string name)
             {
-                var type = name.Contains("kamikaze") ? SpaceObjectType.KAMIKAZE_SHIP
+                var type = name.Contains("ally") ? SpaceObjectType.ALLY_LASER_SHIP
+                    : name.Contains("kamikaze") || name.Contains("terror") ? SpaceObjectType.KAMIKAZE_SHIP
                     : name.Contains("heavylaser") ? SpaceObjectType.HEAVY_LASER_SHIP
                     : name.Contains("heavymiss") ? SpaceObjectType.HEAVY_MISSILE_SHIP
                     : name.Contains("miss") ? SpaceObjectType.MISSILE_SHIP
@@ -280,7 +281,7 @@ namespace Host
                 go.transform.rotation = Quaternion.LookRotation(Vector3.forward, -position);
                 var spawn = (SpawnPoint)go.AddComponent(type);
                 spawn.radius = 2;
-                spawn.ship = name.ToLowerInvariant().Contains("ally") ? prefabs.ships[SpaceObjectType.ALLY_LASER_SHIP] : prefabs.ships[SpaceObjectType.LASER_SHIP];
+                spawn.ship = ShipPrefab(name.ToLowerInvariant());
                 if (spawn is WarpSpawnPoint warp)
                 {
                     warp.warpPoints = new[] { Vector3.zero, new Vector3(3, 0, 0), new Vector3(-3, 0, 0) };

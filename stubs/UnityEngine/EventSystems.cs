@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: the event system. There are no raycasts: the host delivers a
-// click to a named object, and the event system reports the pointer over the UI while it does.
+// Stand-in for the Unity engine: the event system. There are no raycasts: the host names the
+// object that a touch clicks, and the event system reports the pointer over the UI during that
+// touch and delivers the click in its Update on the frame the touch ends.
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
@@ -13,9 +14,12 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
         public int pixelDragThreshold = 5;
-        internal static bool pointerOverUI;
 
-        public bool IsPointerOverGameObject() => pointerOverUI;
+        /// <summary>The UI object under the current touch, set by the host.</summary>
+        public static GameObject pointerTarget;
+        private static bool clickDelivered;
+
+        public bool IsPointerOverGameObject() => pointerTarget != null;
 
         protected override void OnEnable()
         {
@@ -23,12 +27,22 @@ namespace UnityEngine.EventSystems
             current = this;
         }
 
-        /// <summary>Sends a pointer click to the object's click handlers, as a tap on it would.</summary>
-        public static bool Click(GameObject target)
+        /// <summary>True when the last touch that ended on a UI object reached a click handler.</summary>
+        public static bool LastClickHandled { get; private set; }
+
+        private void Update()
         {
-            pointerOverUI = true;
-            try { return ExecuteEvents.Execute<IPointerClickHandler>(target, new PointerEventData(current), ExecuteEvents.pointerClickHandler); }
-            finally { pointerOverUI = false; }
+            if (pointerTarget == null || Input.touchCount == 0 || Input.GetTouch(0).phase != TouchPhase.Ended || clickDelivered) return;
+            clickDelivered = true;
+            LastClickHandled = ExecuteEvents.Execute<IPointerClickHandler>(pointerTarget, new PointerEventData(this), ExecuteEvents.pointerClickHandler);
+        }
+
+        /// <summary>The host starts a touch on a UI object; null when the touch is over the world.</summary>
+        public static void PointAt(GameObject target)
+        {
+            pointerTarget = target;
+            clickDelivered = false;
+            LastClickHandled = false;
         }
     }
 

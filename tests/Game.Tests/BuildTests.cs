@@ -9,9 +9,10 @@ namespace Tests
         /// <summary>Lines that start mission 1 and close its first dialog.</summary>
         private const string START = MissionTests.START_MISSION_1 + "\nkey Space\nkey Space";
 
-        /// <summary>Places a structure where the last touch was, by its build button, and buys it.</summary>
+        /// <summary>Makes a structure with its build button, which puts it in the middle of the
+        /// view, at (0, 0); drags it into place and buys it.</summary>
         public static string Build(string type, float x, float y) =>
-            FormattableString.Invariant($"tap {x} {y}\nclick UI/HUD/Build/{type}\ntap {x} {y}\nclick UI/HUD/BuyMenu/Apply");
+            FormattableString.Invariant($"click UI/HUD/Build/{type}\ndrag 0 0 {x} {y}\nclick UI/HUD/BuyMenu/Apply");
 
         private static T Node<T>(Game game, int index) where T : NodeBehaviour => (T)game.map.NodeStructures[index];
 
@@ -21,7 +22,7 @@ namespace Tests
             using (var host = new TestHost())
             {
                 var game = TestHost.Find<Game>();
-                var screen = host.Run(START, "tap 2 1", "click UI/HUD/Build/ENERGY_RELAY", "drag 2 1 3 -1", "screen");
+                var screen = host.Run(START, "click UI/HUD/Build/ENERGY_RELAY", "drag 0 0 3 -1", "screen");
                 Assert.Contains("UI/HUD/BuyMenu/Apply/Text: Build", screen);
                 Assert.NotNull(TestHost.Find<NodeLinker>());
 
@@ -44,7 +45,7 @@ namespace Tests
             using (var host = new TestHost())
             {
                 var game = TestHost.Find<Game>();
-                var screen = host.Run(START, "tap 2 1", "click UI/HUD/Build/ENERGY_RELAY", "drag 2 1 0.3 0.2", "click UI/HUD/BuyMenu/Apply", "screen");
+                var screen = host.Run(START, "click UI/HUD/Build/ENERGY_RELAY", "click UI/HUD/BuyMenu/Apply", "screen");
                 Assert.Equal(500, game.resources.Count(ResourceType.MINERAL));
                 Assert.Contains("UI/HUD/BuyMenu/Apply/Text: Build", screen);
 
