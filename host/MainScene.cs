@@ -327,7 +327,9 @@ namespace Host
         {
             var go = Engine.Prefab("AbilityButton");
             var button = go.Add<AbilityButton>();
-            button.Set("counter", Label(go.transform, "Counter", string.Empty)).Set("icon", Image(go.transform, "Icon"))
+            var counter = Label(go.transform, "Counter", string.Empty);
+            counter.gameObject.SetActive(false);
+            button.Set("counter", counter).Set("icon", Image(go.transform, "Icon"))
                 .Set("progressImage", Image(go.transform, "Progress")).Set("normalColor", Color.white).Set("disabledColor", Color.grey);
             go.Serialized();
             return button;

@@ -46,6 +46,7 @@ namespace UnityEngine
             QuitRequested = false;
             Frame = 0;
             Time.Reset();
+            Random.InitState(0);
             Input.Reset();
             Physics2D.Reset();
             Resources.registry.Clear();

@@ -1,0 +1,53 @@
+using Xunit;
+
+namespace Tests
+{
+    public class AbilityTests
+    {
+        [Fact]
+        public void AnAbilityPlacesItsAreaTakesEffectAndCoolsDown()
+        {
+            using (var host = new TestHost())
+            {
+                var game = TestHost.Find<Game>();
+                host.Run(MissionTests.START_MISSION_1);
+                var station = game.map.NodeStructures[0];
+                station.ApplyDamage(60);
+
+                var screen = host.Run("click UI/HUD/Abilities/REPAIR", "wait 1", "screen");
+                Assert.Equal(135, station.Health);
+                Assert.Contains("UI/HUD/Abilities/REPAIR/Counter: 29", screen);
+
+                station.ApplyDamage(60);
+                host.Run("click UI/HUD/Abilities/REPAIR", "wait 1");
+                Assert.Equal(75, station.Health);
+
+                Assert.DoesNotContain("UI/HUD/Abilities/REPAIR/Counter", host.Run("wait 30", "screen"));
+                host.Run("click UI/HUD/Abilities/REPAIR", "wait 1");
+                Assert.Equal(120, station.Health);
+            }
+        }
+
+        [Fact]
+        public void AreasSpeedUpStructuresForTheirLifeAndDamageEnemyShips()
+        {
+            using (var host = new TestHost())
+            {
+                var game = TestHost.Find<Game>();
+                host.Run(MissionTests.START_MISSION_1);
+                var station = game.map.NodeStructures[0];
+                host.Run("click UI/HUD/Abilities/SPEED_UP_TIME", "wait 1");
+                Assert.Equal(2f, (float)station.localTimeScale);
+                host.Run("wait 11");
+                Assert.Equal(1f, (float)station.localTimeScale);
+
+                var ship = ObjectsData.Instance.CreateObjectByType(SpaceObjectType.LASER_SHIP);
+                ship.transform.position = new UnityEngine.Vector3(1, 0, 0);
+                ((BaseSpaceshipBehaviour)ship).speed = 0;
+                game.map.AddSpaceObject(ship);
+                host.Run("click UI/HUD/Abilities/DAMAGE", "wait 2");
+                Assert.True(ship.Health <= ship.MaxHealth - 15);
+            }
+        }
+    }
+}
