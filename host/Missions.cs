@@ -21,6 +21,9 @@ namespace Host
         public readonly List<MissionData> campaign = new List<MissionData>();
         public readonly List<MissionData> survival = new List<MissionData>();
         private readonly Prefabs prefabs;
+        private readonly MapData[] survivalMaps;
+        private readonly EnemyAttackScenerioWaves survivalScenario;
+        private static readonly string[] Backgrounds = { "Nebula", "Stars" };
 
         /// <summary>The campaign in order; each mission is locked by the one before.</summary>
         private static readonly (Type script, Action<MissionScene> objectives)[] Campaign =
@@ -102,13 +105,42 @@ namespace Host
             daily.Set("dialyBonus", 2);
             daily.LoadDefault();
             survival.Add(daily);
+
+            survivalMaps = new[] { MapData(new Vector2(0, 0), 0), MapData(new Vector2(10, -5), 1) };
+            survivalScenario = Scenario();
+            foreach (var background in Backgrounds)
+                Resources.Register("GeneratedMissions/Backgrounds/" + background, Engine.Prefab(background));
+        }
+
+        private MapData MapData(Vector2 start, int layout)
+        {
+            var asteroids = new List<ResourceObject>();
+            for (int i = 0; i < 4; i++)
+            {
+                var asteroid = Engine.Prefab("Location").Add<ResourceObject>().Set("m_prefabID", prefabs.asteroids[i % 2].PrefabID);
+                asteroid.transform.localPosition = start + MissionScene.Direction(i * 90 + layout * 45) * (5 + i);
+                asteroids.Add(asteroid);
+            }
+            return new MapData(new[] { start, start + new Vector2(-20, 10) }, asteroids.ToArray());
+        }
+
+        private EnemyAttackScenerioWaves Scenario()
+        {
+            var scenario = ScriptableObject.CreateInstance<EnemyAttackScenerioWaves>();
+            scenario.startDelay = 10;
+            scenario.Set("waveDelta", 20f).Set("complexityMultiplier", 0.5f).Set("attackData", new[]
+            {
+                new AttackScenerioData { ship = (EnemyAttackSpaceshipBehaviour)prefabs.ships[SpaceObjectType.LASER_SHIP], maxSpawnCount = 20, baseSpawnCount = 2 },
+                new AttackScenerioData { ship = (EnemyAttackSpaceshipBehaviour)prefabs.ships[SpaceObjectType.KAMIKAZE_SHIP], startsFromWaveIndex = 2, spawnTime = 5, baseSpawnCount = 3 }
+            });
+            return scenario;
         }
 
         public void Register()
         {
             foreach (var (script, objectives) in Campaign)
                 Engine.RegisterScene(script.Name, () => new MissionScene(prefabs, script, EnemyConvoys.Contains(script)).Build(objectives));
-            Engine.RegisterScene(SURVIVAL_KEY, () => new MissionScene(prefabs, typeof(SurvivalMission), false).BuildSurvival());
+            Engine.RegisterScene(SURVIVAL_KEY, () => new MissionScene(prefabs, typeof(SurvivalMission), false).BuildSurvival(Backgrounds, survivalMaps, survivalScenario));
         }
 
         /// <summary>Builds one mission scene.</summary>
@@ -144,17 +176,12 @@ namespace Host
                 Finish();
             }
 
-            public void BuildSurvival()
+            public void BuildSurvival(string[] backgrounds, MapData[] maps, EnemyAttackScenerioBase scenario)
             {
                 mission.map = Map(false);
-                var generatorObject = Obj("Generator", root);
-                var generator = generatorObject.Add<MissionGenerator>();
+                var generator = Obj("Generator", root).Add<MissionGenerator>();
                 generator.randomSeed = 7;
-                generator.Set("backgroundsResources", new[] { "Nebula", "Stars" })
-                    .Set("maps", new[] { MapData(new Vector2(0, 0), 0), MapData(new Vector2(10, -5), 1) })
-                    .Set("scenarios", new EnemyAttackScenerioBase[] { Scenario() });
-                foreach (var background in new[] { "Nebula", "Stars" })
-                    Resources.Register("GeneratedMissions/Backgrounds/" + background, Engine.Prefab(background));
+                generator.Set("backgroundsResources", backgrounds).Set("maps", maps).Set("scenarios", new[] { scenario });
                 Obj("Background", root).Add<BackgroundLoader>().Set("root", root).Set("generator", generator);
 
                 var mapGenerator = Obj("MapGenerator", mission.map.transform).Add<MapGenerator>().Set("asteroidsPrefabs", prefabs.asteroids.ToArray());
@@ -183,30 +210,6 @@ namespace Host
                         Scene(prefabs.asteroids[i % prefabs.asteroids.Count], positions[i]).transform.SetParent(map.transform);
                 }
                 return map;
-            }
-
-            private MapData MapData(Vector2 start, int layout)
-            {
-                var asteroids = new List<ResourceObject>();
-                for (int i = 0; i < 4; i++)
-                {
-                    var asteroid = Engine.Prefab("Location").Add<ResourceObject>().Set("m_prefabID", prefabs.asteroids[i % 2].PrefabID);
-                    asteroid.transform.localPosition = start + Direction(i * 90 + layout * 45) * (5 + i);
-                    asteroids.Add(asteroid);
-                }
-                return new MapData(new[] { start, start + new Vector2(-20, 10) }, asteroids.ToArray());
-            }
-
-            private EnemyAttackScenerioWaves Scenario()
-            {
-                var scenario = ScriptableObject.CreateInstance<EnemyAttackScenerioWaves>();
-                scenario.startDelay = 10;
-                scenario.Set("waveDelta", 20f).Set("complexityMultiplier", 0.5f).Set("attackData", new[]
-                {
-                    new AttackScenerioData { ship = (EnemyAttackSpaceshipBehaviour)prefabs.ships[SpaceObjectType.LASER_SHIP], maxSpawnCount = 20, baseSpawnCount = 2 },
-                    new AttackScenerioData { ship = (EnemyAttackSpaceshipBehaviour)prefabs.ships[SpaceObjectType.KAMIKAZE_SHIP], startsFromWaveIndex = 2, spawnTime = 5, baseSpawnCount = 3 }
-                });
-                return scenario;
             }
 
             /// <summary>Gives each field of the mission script a scene object or a prefab by its
@@ -261,7 +264,7 @@ namespace Host
                 return prefabs.ships[type];
             }
 
-            private static Vector2 Direction(float degrees) => new Vector2(Mathf.Cos(degrees * Mathf.Deg2Rad), Mathf.Sin(degrees * Mathf.Deg2Rad));
+            public static Vector2 Direction(float degrees) => new Vector2(Mathf.Cos(degrees * Mathf.Deg2Rad), Mathf.Sin(degrees * Mathf.Deg2Rad));
 
             /// <summary>The side of the map a field name points to: top, right, bottom, left or a
             /// corner, also as the initials of MissionTest (spawnT, spawnRT ...).</summary>

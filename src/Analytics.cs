@@ -25,8 +25,10 @@ public static class Analytics
     {
         // The device identifier becomes the analytics user id, so events are grouped per device.
         UnityEngine.Analytics.Analytics.SetUserId(UnityEngine.SystemInfo.deviceUniqueIdentifier);
-        // Needs MissionStats.Instance to exist when Init runs.
+        // Needs MissionStats.Instance and Game.Instance to exist when Init runs.
         MissionStats.Instance.onMissionEndStats += SendMissionEndData;
+        Game.Instance.map.onNodeBehaviourAdded += SendNodeBuildedData;
+        Game.Instance.researches.onResearchUnlocked += SendResearchData;
         isInitialized = true;
     }
 
@@ -35,6 +37,12 @@ public static class Analytics
         if (MissionStats.Instance != null)
         {
             MissionStats.Instance.onMissionEndStats -= SendMissionEndData;
+        }
+
+        if (Game.Instance != null)
+        {
+            Game.Instance.map.onNodeBehaviourAdded -= SendNodeBuildedData;
+            Game.Instance.researches.onResearchUnlocked -= SendResearchData;
         }
 
         // Once this is cleared, events logged later are dropped quietly.

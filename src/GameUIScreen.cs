@@ -108,6 +108,7 @@ public class GameUIScreen : CanvasUIPanel
                 continue;
 
             var button = PoolManager.GetFromPool(buildButtonPrefab, buildButtonsRoot);
+            button.transform.SetSiblingIndex(buildButtons.Count);
             button.gameObject.name = data.objectType.ToString();
             button.Init(data);
             button.onUsedWithHotKey = OnBuildButtonUsed;
@@ -119,6 +120,7 @@ public class GameUIScreen : CanvasUIPanel
         foreach (var ability in game.abilities.abilities)
         {
             var button = PoolManager.GetFromPool(abilityButtonPrefab, abilityButtonsRoot);
+            button.transform.SetSiblingIndex(abilityButtons.Count);
             button.gameObject.name = ability.type.ToString();
             button.Init(ability);
             abilityButtons.Add(button);

@@ -5,6 +5,7 @@ public class RateUsPanel : UIPanel
 	public void Show(RateGameAction n_rateAction)
 	{
 		rateAction = n_rateAction;
+		Show();
 	}
 
 	public void RateButtonClick()

@@ -54,6 +54,7 @@ namespace UnityEngine
             UnityEngine.Analytics.Analytics.events.Clear();
             Application.persistentDataPath = persistentDataPath;
             PlayerPrefs.Reload();
+            Screen.Load();
         }
 
         /// <summary>A prefab: an object outside every scene, which gets no messages.</summary>

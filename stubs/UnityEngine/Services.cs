@@ -141,12 +141,18 @@ namespace UnityEngine
         public int width, height, refreshRate;
     }
 
+    /// <summary>The screen; its resolution and full-screen mode are kept in the player prefs, as
+    /// the engine keeps them between runs.</summary>
     public static class Screen
     {
+        private const string WIDTH_KEY = "Screenmanager Resolution Width";
+        private const string HEIGHT_KEY = "Screenmanager Resolution Height";
+        private const string FULLSCREEN_KEY = "Screenmanager Fullscreen mode";
+        private static bool m_fullScreen = true;
+
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static float dpi { get; set; } = 96;
-        public static bool fullScreen { get; set; } = true;
         public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
         public static Resolution[] resolutions { get; set; } =
         {
@@ -154,11 +160,30 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080, refreshRate = 60 }
         };
 
+        public static bool fullScreen
+        {
+            get => m_fullScreen;
+            set
+            {
+                m_fullScreen = value;
+                PlayerPrefs.SetString(FULLSCREEN_KEY, value.ToString());
+            }
+        }
+
         public static void SetResolution(int w, int h, bool fullscreen)
         {
             width = w;
             height = h;
             fullScreen = fullscreen;
+            PlayerPrefs.SetString(WIDTH_KEY, w.ToString());
+            PlayerPrefs.SetString(HEIGHT_KEY, h.ToString());
+        }
+
+        internal static void Load()
+        {
+            width = int.Parse(PlayerPrefs.GetString(WIDTH_KEY, "1920"));
+            height = int.Parse(PlayerPrefs.GetString(HEIGHT_KEY, "1080"));
+            m_fullScreen = bool.Parse(PlayerPrefs.GetString(FULLSCREEN_KEY, "True"));
         }
     }
 
