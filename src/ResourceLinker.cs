@@ -25,6 +25,7 @@ public class ResourceLinker : TexturedLinker<Miner, ResourcePoint>
         {
             case LineStyle.DEFAULT:
             case LineStyle.HIGHLIGHTED:
+            case LineStyle.ACTIVE:
                 SetTexture(defaultTexture);
                 SetColor(Constants.Colors.resourcesColor);
                 lineRenderer.startWidth = lineRenderer.endWidth = .1f;

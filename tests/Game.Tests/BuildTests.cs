@@ -60,6 +60,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AMinersLinkHidesWhileItCollidesAndShowsAgainAfter()
+        {
+            using (var host = new TestHost())
+            {
+                host.Run(START, "click UI/HUD/Build/MINER", "drag 0 0 3.6 1.6");
+                var link = TestHost.Find<ResourceLinker>();
+                Assert.Equal(Constants.Colors.emptyColor, link.lineRenderer.startColor);
+
+                host.Run("drag 3.6 1.6 3 1");
+                Assert.Equal(Constants.Colors.resourcesColor, link.lineRenderer.startColor);
+            }
+        }
+
+        [Fact]
         public void EnergyComesFromTheNearestSourceWithEnergyAndQueuedNodesAreServedLater()
         {
             using (var host = new TestHost())
