@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using static Host.Builder;
 
@@ -173,7 +174,7 @@ namespace Host
 
         /// <summary>A node of one level: a body that can be dragged while unplaced, with the upgrade
         /// feature when it has more levels.</summary>
-        private T Node<T>(SpaceObjectType type, int level, float health, bool upgradable) where T : NodeBehaviour
+        private T Node<T>(SpaceObjectType type, int level, float health, bool upgradable, System.Action<T, int> configure) where T : NodeBehaviour
         {
             var go = Body(type + "_" + level, 0.5f, NOT_BUILDED_LAYER);
             go.Add<Rigidbody2D>().isKinematic = true;
@@ -187,25 +188,38 @@ namespace Host
                 upgrade.research = ResearchType.UPGRADE;
                 upgrade.processType = ProcessType.UPGRADING;
             }
+            configure?.Invoke(node, level);
+            go.Serialized();
             return node;
         }
 
-        private WeaponStructure Turret<T, TWeapon>(SpaceObjectType type, int level, ShellBehaviour shell, float coolDown, float min, float max)
-            where T : WeaponStructure where TWeapon : Weapon
+        /// <summary>A structure with one prefab a level; a level costs (minerals, energy).</summary>
+        private void Structure<T>(SpaceObjectType type, SpaceObjectCategoty category, ResearchType research, float health,
+            (int minerals, int energy)[] costs, System.Action<T, int> configure = null) where T : NodeBehaviour
         {
-            var turret = Node<T>(type, level, 60, true);
-            turret.weapon = Weapon<TWeapon>(turret.gameObject, shell, coolDown / (1 + 0.25f * (level - 1)));
-            turret.weapon.damageMultiplier = 1 + 0.5f * (level - 1);
-            turret.energyPerShot = 1;
-            turret.Set("minShotDistance", min).Set("maxShotDistance", max + level);
-            return turret;
+            Data(type, category, research, costs.Select((cost, i) =>
+                (cost.minerals, cost.energy, (SpaceObjectBehaviour)Node(type, i + 1, health, costs.Length > 1, configure))).ToArray());
+        }
+
+        /// <summary>A turret whose weapon fires faster, harder and further with each level.</summary>
+        private void Turret<T, TWeapon>(SpaceObjectType type, ResearchType research, ShellBehaviour shell, float coolDown, float min, float max,
+            (int minerals, int energy)[] costs, System.Action<T, int> configure = null) where T : WeaponStructure where TWeapon : Weapon
+        {
+            Structure<T>(type, SpaceObjectCategoty.STRUCTURE_WEAPON, research, 60, costs, (turret, level) =>
+            {
+                turret.weapon = Weapon<TWeapon>(turret.gameObject, shell, coolDown / (1 + 0.25f * (level - 1)));
+                turret.weapon.damageMultiplier = 1 + 0.5f * (level - 1);
+                turret.energyPerShot = 1;
+                turret.Set("minShotDistance", min).Set("maxShotDistance", max + level);
+                configure?.Invoke(turret, level);
+            });
         }
 
         private void Structures()
         {
-            EnergyStation Station(int level)
+            const SpaceObjectCategoty ENERGY = SpaceObjectCategoty.STRUCTURE_ENERGY;
+            Structure<EnergyStation>(SpaceObjectType.ENERGY_STATION, ENERGY, ResearchType.NONE, 150, new[] { (100, 5), (150, 8), (200, 10) }, (s, level) =>
             {
-                var s = Node<EnergyStation>(SpaceObjectType.ENERGY_STATION, level, 150, true);
                 var drone = s.gameObject.Add<RepairDroneFeature>();
                 drone.research = ResearchType.REPAIR_DRONE;
                 drone.processType = ProcessType.REPAIR_DRONE_BUILDING;
@@ -214,88 +228,36 @@ namespace Host
                 s.Set("m_capacity", 20f * level);
                 s.energyProducingCooldown = 1;
                 s.energyPerProductionCycle = level;
-                s.gameObject.Serialized();
-                return s;
-            }
-            station = Station(1);
-            Data(SpaceObjectType.ENERGY_STATION, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (100, 5, station), (150, 8, Station(2)), (200, 10, Station(3)));
-
-            EnergyRelay Relay(int level)
+            });
+            station = (EnergyStation)objects.Last().levels[0].objectPrefab;
+            Structure<EnergyRelay>(SpaceObjectType.ENERGY_RELAY, ENERGY, ResearchType.NONE, 50, new[] { (30, 2), (50, 3) });
+            Structure<EnergyStore>(SpaceObjectType.ENERGY_STORE, ENERGY, ResearchType.ENERGY_STORE, 80, new[] { (80, 4), (120, 6) }, (s, level) =>
             {
-                var r = Node<EnergyRelay>(SpaceObjectType.ENERGY_RELAY, level, 50, true);
-                r.gameObject.Serialized();
-                return r;
-            }
-            Data(SpaceObjectType.ENERGY_RELAY, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (30, 2, Relay(1)), (50, 3, Relay(2)));
-
-            EnergyStore Store(int level)
-            {
-                var s = Node<EnergyStore>(SpaceObjectType.ENERGY_STORE, level, 80, true);
                 s.Set("m_capacity", 50f * level);
                 s.accumulatePerCycle = level;
                 s.cooldown = 1;
-                s.gameObject.Serialized();
-                return s;
-            }
-            Data(SpaceObjectType.ENERGY_STORE, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.ENERGY_STORE, (80, 4, Store(1)), (120, 6, Store(2)));
-
-            Miner MinerLevel(int level)
+            });
+            Structure<Miner>(SpaceObjectType.MINER, ENERGY, ResearchType.NONE, 60, new[] { (50, 3), (80, 5), (120, 7) }, (m, level) =>
             {
-                var m = Node<Miner>(SpaceObjectType.MINER, level, 60, true);
                 m.energyPerCycle = 1;
                 m.mineralsProductionCooldown = 2;
                 m.mineralsPerCycle = 10 * level;
-                m.gameObject.Serialized();
-                return m;
-            }
-            Data(SpaceObjectType.MINER, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (50, 3, MinerLevel(1)), (80, 5, MinerLevel(2)), (120, 7, MinerLevel(3)));
-
+            });
             // Repair stations and shields make no links, so they take no energy to build.
-            RepairStation Repair(int level)
-            {
-                var r = Node<RepairStation>(SpaceObjectType.REPAIR_STATION, level, 80, true);
-                r.gameObject.Serialized();
-                return r;
-            }
-            Data(SpaceObjectType.REPAIR_STATION, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (70, 0, Repair(1)), (100, 0, Repair(2)));
+            Structure<RepairStation>(SpaceObjectType.REPAIR_STATION, ENERGY, ResearchType.NONE, 80, new[] { (70, 0), (100, 0) });
+            Structure<Shield>(SpaceObjectType.SHIELD, ENERGY, ResearchType.NONE, 300, new[] { (60, 0), (90, 0) });
 
-            Shield ShieldLevel(int level)
+            Turret<Laser, Weapon>(SpaceObjectType.LASER, ResearchType.LASER_TURRET, impulseLaser, 1, 0, 6, new[] { (60, 3), (90, 5), (130, 7) });
+            Turret<Railgun, Weapon>(SpaceObjectType.IMPULSE_GUN, ResearchType.RAILGUN_TURRET, railgunShell, 3, 2, 10, new[] { (90, 5), (130, 7) });
+            Turret<MissleLouncher, MissileWeapon>(SpaceObjectType.MISSLE_LOUNCHER, ResearchType.MISSILE_TURRET, antiShipMissile, 4, 2, 12, new[] { (100, 5), (150, 8) }, (t, level) =>
             {
-                var s = Node<Shield>(SpaceObjectType.SHIELD, level, 300, true);
-                s.gameObject.Serialized();
-                return s;
-            }
-            Data(SpaceObjectType.SHIELD, SpaceObjectCategoty.STRUCTURE_ENERGY, ResearchType.NONE, (60, 0, ShieldLevel(1)), (90, 0, ShieldLevel(2)));
-
-            WeaponStructure LaserLevel(int level)
-            {
-                var t = Turret<Laser, Weapon>(SpaceObjectType.LASER, level, impulseLaser, 1, 0, 6);
-                t.gameObject.Serialized();
-                return t;
-            }
-            Data(SpaceObjectType.LASER, SpaceObjectCategoty.STRUCTURE_WEAPON, ResearchType.LASER_TURRET, (60, 3, LaserLevel(1)), (90, 5, LaserLevel(2)), (130, 7, LaserLevel(3)));
-
-            WeaponStructure RailgunLevel(int level)
-            {
-                var t = Turret<Railgun, Weapon>(SpaceObjectType.IMPULSE_GUN, level, railgunShell, 3, 2, 10);
-                t.gameObject.Serialized();
-                return t;
-            }
-            Data(SpaceObjectType.IMPULSE_GUN, SpaceObjectCategoty.STRUCTURE_WEAPON, ResearchType.RAILGUN_TURRET, (90, 5, RailgunLevel(1)), (130, 7, RailgunLevel(2)));
-
-            WeaponStructure MissileLevel(int level)
-            {
-                var t = Turret<MissleLouncher, MissileWeapon>(SpaceObjectType.MISSLE_LOUNCHER, level, antiShipMissile, 4, 2, 12);
                 ((MissileWeapon)t.weapon).detonationTimer = 4 + level;
                 var swap = t.gameObject.Add<SwapWeaponShellFeature>().Set("weapon", t.weapon).Set("shell", empMissile);
                 swap.research = ResearchType.EMP_MISSILE;
                 swap.processType = ProcessType.MISSILE_SWAPPING;
                 swap.energyCost = 3;
                 swap.mineralsCost = 50;
-                t.gameObject.Serialized();
-                return t;
-            }
-            Data(SpaceObjectType.MISSLE_LOUNCHER, SpaceObjectCategoty.STRUCTURE_WEAPON, ResearchType.MISSILE_TURRET, (100, 5, MissileLevel(1)), (150, 8, MissileLevel(2)));
+            });
         }
 
         private T Ship<T>(SpaceObjectType type, Allegiance allegiance, float health, float speed) where T : BaseSpaceshipBehaviour

@@ -13,8 +13,8 @@ namespace Tests
             var game = TestHost.Find<Game>();
             host.Run("wait 4", "click UI/MainMenu/Campaign");
             game.researches.Unlock(ResearchType.LASER_TURRET);
-            game.missions.LoadMissionFromScene("MissionTestEnemies");
-            host.Run("wait 5", BuildTests.Build("LASER", 1.5f, 1.5f), "wait 8");
+            host.Load("MissionTestEnemies");
+            host.Run(BuildTests.Build("LASER", 1.5f, 1.5f), "wait 8");
             return game;
         }
 
@@ -70,8 +70,8 @@ namespace Tests
                 host.Run("wait 4", "click UI/MainMenu/Campaign");
                 game.researches.Unlock(ResearchType.RAILGUN_TURRET);
                 game.researches.Unlock(ResearchType.MISSILE_TURRET);
-                game.missions.LoadMissionFromScene("MissionTestEnemies");
-                host.Run("wait 5", BuildTests.Build("IMPULSE_GUN", 1.5f, 1.5f), "wait 8", BuildTests.Build("MISSLE_LOUNCHER", -1.5f, 1.5f), "wait 12");
+                host.Load("MissionTestEnemies");
+                host.Run(BuildTests.Build("IMPULSE_GUN", 1.5f, 1.5f), "wait 8", BuildTests.Build("MISSLE_LOUNCHER", -1.5f, 1.5f), "wait 12");
                 Assert.All(game.map.NodeStructures, n => Assert.True(n.IsBuilded()));
 
                 var spawn = (SpawnPoint)game.missions.CurrentMission.GetType().GetField("laserShipsSpawn").GetValue(game.missions.CurrentMission);
@@ -90,8 +90,8 @@ namespace Tests
             {
                 var game = TestHost.Find<Game>();
                 host.Run("wait 4", "click UI/MainMenu/Campaign");
-                game.missions.LoadMissionFromScene("Mission_15");
-                Assert.Contains("UI/HUD/WaveTimer/Text: 00:0", host.Run("wait 4", "screen"));
+                host.Load("Mission_15");
+                Assert.Contains("UI/HUD/WaveTimer/Text: 00:0", host.Run("wait 1", "screen"));
                 Assert.Empty(game.map.EnemiesObjects);
 
                 var objective = game.missions.CurrentMission.GetObjective<SurviveForWavesObjective>();
@@ -113,19 +113,17 @@ namespace Tests
             {
                 var game = TestHost.Find<Game>();
                 host.Run("wait 4", "click UI/MainMenu/Campaign");
-                game.missions.LoadMissionFromScene("Mission_10");
-                host.Run("wait 3");
+                host.Load("Mission_10");
                 var nest = TestHost.Find<SpawnNest>();
                 Assert.Equal(3, game.map.EnemiesObjects.Count(e => ((AttackSpaceshipBehaviour)e).defenseTarget == nest));
 
-                game.missions.LoadMissionFromScene("Mission_6");
-                host.Run("wait 3");
+                host.Load("Mission_6");
                 var wave = (WaveSpawnPoint)game.missions.CurrentMission.GetType().GetField("bottom").GetValue(game.missions.CurrentMission);
                 wave.Spawn(4);
                 Assert.All(game.map.EnemiesObjects, e => Assert.True(Mathf.Abs(e.transform.position.y - wave.transform.position.y) < 0.01f));
 
-                game.missions.LoadMissionFromScene("MissionTestEnemies");
-                host.Run("wait 3", "key Alpha7");
+                host.Load("MissionTestEnemies");
+                host.Run("key Alpha7");
                 Assert.NotNull(TestHost.Find<WarpContainer>());
                 var warped = game.map.EnemiesObjects.Single();
                 host.Run("wait 0.3");

@@ -40,8 +40,7 @@ namespace Tests
             {
                 var game = TestHost.Find<Game>();
                 host.Run("wait 4", "click UI/MainMenu/Campaign");
-                game.missions.LoadMissionFromScene("Mission_15");
-                host.Run("wait 3");
+                host.Load("Mission_15");
                 var miniMap = TestHost.Find<MiniMap>();
                 var dots = (System.Collections.IDictionary)miniMap.Get("dots");
                 var signal = TestHost.Find<MapSignal>();

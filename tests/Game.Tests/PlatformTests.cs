@@ -59,8 +59,7 @@ namespace Tests
                 ResearchTests.WinMission1(host);
                 Assert.Equal(100.0 / 3, Social.achievements[GPGSIds.achievement_chicken_dinner], 3);
 
-                game.missions.LoadMissionFromScene("Mission_3");
-                host.Run("wait 2");
+                host.Load("Mission_3");
                 game.resources.Add(ResourceType.MINERAL, 2000);
                 Assert.Equal(100, Social.achievements[GPGSIds.achievement_king_of_minerals]);
                 Assert.Equal(24, Social.achievements[GPGSIds.achievement_we_need_more_minerals], 3);
@@ -70,8 +69,7 @@ namespace Tests
 
                 host.Restart();
                 host.Run("wait 4", "click UI/MainMenu/Campaign");
-                TestHost.Find<Game>().missions.LoadMissionFromScene("Mission_3");
-                host.Run("wait 2");
+                host.Load("Mission_3");
                 TestHost.Find<Game>().resources.Add(ResourceType.MINERAL, 100);
                 Assert.Equal(25, Social.achievements[GPGSIds.achievement_we_need_more_minerals], 3);
             }

@@ -50,6 +50,15 @@ namespace Tests
             return output.ToString().Substring(start);
         }
 
+        /// <summary>Loads a mission by its public call, as the map does, and runs until it has begun.</summary>
+        public Game Load(string missionKey)
+        {
+            var game = Find<Game>();
+            game.missions.LoadMissionFromScene(missionKey);
+            Run("wait 3");
+            return game;
+        }
+
         public string Log => output.ToString();
 
         /// <summary>The lines logged as errors or exceptions.</summary>
