@@ -113,18 +113,18 @@ namespace Host
 
             return new AchievementBase[]
             {
-                Achievement<GraphSizeAchievement>(GPGSIds.achievement_galaxy_web).Set("size", 5),
+                Achievement<GraphSizeAchievement>(GPGSIds.achievement_galaxy_web).Set("size", 3),
                 Achievement<MissionRestartCountAchievement>(GPGSIds.achievement_groundhog_day).Set("requiredCount", 3),
                 Achievement<NodeBuildedAchievement>(GPGSIds.achievement_adherent_of_lasers).Set("objectType", SpaceObjectType.LASER),
                 Achievement<NodeRecycledAchievement>(GPGSIds.achievement_trader),
-                Achievement<ResourceFromRecycleAchievement>(GPGSIds.achievement_corruptor).Set("requiredCount", 100),
+                Achievement<ResourceFromRecycleAchievement>(GPGSIds.achievement_corruptor).Set("requiredCount", 60),
                 Achievement<ResearchesCountAchievement>(GPGSIds.achievement_scientist).Set("count", 5),
                 Achievement<ResourceCountAchievement>(GPGSIds.achievement_king_of_minerals).Set("resource", ResourceType.MINERAL).Set("count", 2000),
                 Achievement<ResourceGatheredFromLevelStartAchievement>(GPGSIds.achievement_gold_fever)
                     .Set("resource", ResourceType.MINERAL).Set("requiredCount", 300).Set("time", 120f),
                 Achievement<ResourceGatheringSpeedAchievement>(GPGSIds.achievement_minerals_tango)
                     .Set("resource", ResourceType.MINERAL).Set("requiredCountPerSecond", 20),
-                Achievement<SessionLengthAchievement>(GPGSIds.achievement_observer).Set("requiredSeconds", 1800),
+                Achievement<SessionLengthAchievement>(GPGSIds.achievement_observer).Set("requiredSeconds", 120),
                 Achievement<TotaGatheredResourceCountAchievement>(GPGSIds.achievement_we_need_more_minerals)
                     .Set("resource", ResourceType.MINERAL).Set("requiredCount", 10000),
                 Achievement<TotalPlayTimeAchievement>(GPGSIds.achievement_overseer).Set("requiredSeconds", 36000),

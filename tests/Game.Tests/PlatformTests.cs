@@ -76,6 +76,42 @@ namespace Tests
         }
 
         [Fact]
+        public void EveryAchievementKindReportsWhenItsGoalIsReached()
+        {
+            using (var host = new TestHost())
+            {
+                var game = TestHost.Find<Game>();
+                host.Run("wait 121");
+                Assert.Equal(100, Social.achievements[GPGSIds.achievement_observer]);
+                Assert.Equal(100.0 * 120 / 36000, Social.achievements[GPGSIds.achievement_overseer], 3);
+
+                host.Run("click UI/MainMenu/Campaign");
+                for (int i = 0; i < 4; i++) host.Load("Mission_1");
+                Assert.Equal(100, Social.achievements[GPGSIds.achievement_groundhog_day]);
+
+                game.resources.Add(ResourceType.MINERAL, 20);
+                host.Run("wait 1.2");
+                game.resources.Add(ResourceType.MINERAL, 300);
+                Assert.Equal(100, Social.achievements[GPGSIds.achievement_gold_fever]);
+                Assert.False(Social.achievements.ContainsKey(GPGSIds.achievement_minerals_tango));
+                host.Run("wait 1.2");
+                game.resources.Add(ResourceType.MINERAL, 1);
+                Assert.Equal(100, Social.achievements[GPGSIds.achievement_minerals_tango]);
+
+                host.Run(BuildTests.Build("ENERGY_RELAY", 3, -1), "wait 4", BuildTests.Build("ENERGY_RELAY", -3, -1), "wait 4");
+                Assert.Equal(100, Social.achievements[GPGSIds.achievement_galaxy_web]);
+                host.Run("tap 3 -1", "click UI/HUD/InfoPanel/Recycle", "tap 0 0", "click UI/HUD/InfoPanel/Recycle");
+                Assert.Equal(100, Social.achievements[GPGSIds.achievement_corruptor]);
+
+                foreach (var research in new[] { ResearchType.UPGRADE, ResearchType.RECYCLE_75, ResearchType.ENERGY_STORE, ResearchType.TIME_BOOST_ABILITY })
+                    game.researches.Buy(game.researches.GetResearch(research));
+                Assert.False(Social.achievements.ContainsKey(GPGSIds.achievement_scientist));
+                game.researches.Buy(game.researches.GetResearch(ResearchType.TIME_SLOW_ABILITY));
+                Assert.Equal(100, Social.achievements[GPGSIds.achievement_scientist]);
+            }
+        }
+
+        [Fact]
         public void TheResearchTutorialTipsAndTheRateRequestAppearWhenDue()
         {
             using (var host = new TestHost())
