@@ -36,6 +36,7 @@ namespace Tests
             SetStatic(typeof(GameTime), "<Time>k__BackingField", 0.0f);
             SetStatic(typeof(GameTime), "<DeltaTime>k__BackingField", 0.0f);
             SetStatic(typeof(GameTime), "trackMissionTime", false);
+            SetStatic(typeof(GameTime), "minuteTimerRealtime", 0.0f);
             ((System.Collections.IList)typeof(GameTime).GetField("pausers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         }
 
