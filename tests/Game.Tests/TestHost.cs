@@ -78,6 +78,7 @@ namespace Tests
         public void Dispose()
         {
             Host.Quit();
+            Directory.Delete(DataPath, true);
         }
     }
 }
