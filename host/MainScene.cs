@@ -95,6 +95,7 @@ namespace Host
             controller.gameUIScreen = Hud(ui.transform);
             controller.dialogScreen = Dialog(ui.transform);
             controller.confirmationPanel = Confirmation(ui.transform);
+            Caution(ui.transform);
 
             var video = Obj("Video", ui.transform, false).Add<UIVideo>().Set("rt", new RenderTexture());
             managers.Add<VideoPlayer>().Set("videoPanel", video).Set("videoLength", 3f);
@@ -352,6 +353,16 @@ namespace Host
             dialog.text = Label(dialog.transform, "Text", string.Empty);
             dialog.gameObject.Add<PointerClickKey>().Set("key", KeyCode.Space);
             return dialog;
+        }
+
+        /// <summary>A confirmation with its own button labels; nothing in the game opens it yet.</summary>
+        private static void Caution(Transform ui)
+        {
+            var panel = Obj("Caution", ui, false).Add<CautionPanel>();
+            panel.Set("text", LocalizedFormat(panel.transform, "Text"));
+            var ok = Button(panel.transform, "Ok", "CONFIRM", panel.Confirm);
+            var cancel = Button(panel.transform, "Cancel", "CANCEL", panel.Cancel);
+            panel.Set("okButtonText", ok.transform.Find("Text").GetComponent<LocalizedText>()).Set("cancelButtonText", cancel.transform.Find("Text").GetComponent<LocalizedText>());
         }
 
         private ConfirmationPanel Confirmation(Transform ui)

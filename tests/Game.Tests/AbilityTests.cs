@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AreasSpeedUpStructuresForTheirLifeAndDamageEnemyShips()
+        public void AreasSpeedUpAndEnergizeStructuresAndDamageEnemyShips()
         {
             using (var host = new TestHost())
             {
@@ -40,6 +40,13 @@ namespace Tests
                 Assert.Equal(2f, (float)station.localTimeScale);
                 host.Run("wait 11");
                 Assert.Equal(1f, (float)station.localTimeScale);
+
+                var stationEnergy = (EnergyStation)station;
+                stationEnergy.Energy = 0;
+                station.EnergyBalance = -5;
+                Assert.Contains(station, game.map.EnergyQueue);
+                host.Run("click UI/HUD/Abilities/ENERGIZE", "wait 3");
+                Assert.True(station.EnergyBalance >= 0);
 
                 var ship = ObjectsData.Instance.CreateObjectByType(SpaceObjectType.LASER_SHIP);
                 ship.transform.position = new UnityEngine.Vector3(1, 0, 0);

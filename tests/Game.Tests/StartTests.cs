@@ -38,5 +38,24 @@ namespace Tests
                 Assert.True(File.Exists(Path.Combine(host.DataPath, "NORMAL.sav")));
             }
         }
+    
+        [Fact]
+        public void TheCautionPanelShowsItsTextsAndAnswers()
+        {
+            using (var host = new TestHost())
+            {
+                host.Run("wait 4");
+                var confirmed = false;
+                host.Host.Find("UI/Caution").GetComponent<CautionPanel>().Show(() => confirmed = true, null, "RESTART_CONF", "RESUME", "BACK", "x");
+                var screen = host.Run("screen");
+                Assert.Contains("UI/Caution/Text: Restart the mission?", screen);
+                Assert.Contains("UI/Caution/Ok/Text: Resume", screen);
+                Assert.Contains("UI/Caution/Cancel/Text: Back", screen);
+
+                host.Run("click UI/Caution/Ok");
+                Assert.True(confirmed);
+                Assert.False(host.Host.Find("UI/Caution").activeSelf);
+            }
+        }
     }
 }
