@@ -208,10 +208,8 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color black => new Color(0, 0, 0, 1);
         public static Color red => new Color(1, 0, 0, 1);
         public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
 
         public static Color Lerp(Color x, Color y, float t)
         {
@@ -238,7 +236,6 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-        public bool Contains(int layer) => (value & (1 << layer)) != 0;
     }
 
     public static class Mathf
@@ -298,8 +295,6 @@ namespace UnityEngine
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
             new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => Linear(timeStart, value, timeEnd, value);
 
         public float Evaluate(float time)
         {

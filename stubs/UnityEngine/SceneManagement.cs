@@ -22,15 +22,12 @@ namespace UnityEngine.SceneManagement
 
         public string name => data?.name;
         public bool isLoaded => data != null && data.loaded;
-        public bool IsValid() => data != null;
         public GameObject[] GetRootGameObjects() => data.roots.Where(r => !r.destroyed).ToArray();
     }
 
     public static class SceneManager
     {
         internal static Scene.Data active;
-
-        public static int sceneCount => Engine.scenes.Count;
 
         public static Scene GetActiveScene() => new Scene(active);
 

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup => unscaledTime;
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static int frameCount => Engine.Frame;
 
         internal static void Advance(float dt)
         {
@@ -72,8 +71,6 @@ namespace UnityEngine
             mousePosition = screenPosition;
         }
 
-        public static void ClearTouch() => touch = null;
-
         internal static void EndFrame()
         {
             keysDown.Clear();
@@ -127,7 +124,6 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, string.Empty);
         public static string GetString(string key, string defaultValue) => values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetString(string key, string value) => values[key] = value;
-        public static void DeleteKey(string key) => values.Remove(key);
 
         public static void Save()
         {

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private Color m_Color = Color.white;
         public Material material = new Material();
-        public bool raycastTarget = true;
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public virtual Material materialForRendering => material;
@@ -31,7 +30,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         [SerializeField] protected string m_Text = string.Empty;
-        public int fontSize = 14;
 
         public virtual string text { get => m_Text; set => m_Text = value ?? string.Empty; }
     }
