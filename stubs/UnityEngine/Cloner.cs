@@ -101,6 +101,25 @@ namespace UnityEngine
             return type.IsSerializable || type.Namespace == "UnityEngine";
         }
 
+        /// <summary>Gives every serialized field left null the value that loading a scene or a
+        /// prefab gives it: an empty string, array or list, or a new serializable object.</summary>
+        internal static void FillNulls(object target, int depth)
+        {
+            if (depth > MAX_DEPTH) return;
+            foreach (var f in SerializedFields(target.GetType()))
+            {
+                var type = f.FieldType;
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(type) || type.IsValueType) continue;
+                object value;
+                if (type == typeof(string)) value = string.Empty;
+                else if (type.IsArray) value = Array.CreateInstance(type.GetElementType(), 0);
+                else if (type.GetConstructor(Type.EmptyTypes) != null) value = Activator.CreateInstance(type);
+                else value = RuntimeHelpers.GetUninitializedObject(type);
+                if (!type.IsArray && !(value is IList) && !(value is string)) FillNulls(value, depth + 1);
+                f.SetValue(target, value);
+            }
+        }
+
         private static object CopyValue(object value, Type type, Dictionary<Object, Object> map, int depth)
         {
             if (value == null) return null;

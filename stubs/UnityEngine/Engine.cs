@@ -67,6 +67,16 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>Gives every serialized field of the hierarchy that is still null the value that
+        /// a loaded scene or prefab gives it, as the host builds them in code.</summary>
+        public static GameObject Loaded(GameObject go)
+        {
+            foreach (var obj in Walk(go))
+                foreach (var c in obj.components)
+                    if (c is MonoBehaviour) Cloner.FillNulls(c, 0);
+            return go;
+        }
+
         /// <summary>Builds the first scene, makes it the active one and wakes its objects.</summary>
         public static void LoadMainScene(string name, Action build)
         {
