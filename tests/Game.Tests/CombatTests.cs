@@ -6,15 +6,16 @@ namespace Tests
 {
     public class CombatTests
     {
-        /// <summary>Starts the enemy test mission, whose number keys spawn enemies, with a laser
-        /// turret beside the station.</summary>
-        private static Game StartTestMission(TestHost host)
+        /// <summary>Starts the enemy test mission, whose number keys spawn enemies, with turrets
+        /// beside the station: a laser one unless others are named.</summary>
+        private static Game StartTestMission(TestHost host, params (ResearchType research, string type, float x)[] turrets)
         {
             var game = TestHost.Find<Game>();
             host.Run("wait 4", "click UI/MainMenu/Campaign");
-            game.researches.Unlock(ResearchType.LASER_TURRET);
+            if (turrets.Length == 0) turrets = new[] { (ResearchType.LASER_TURRET, "LASER", 1.5f) };
+            foreach (var turret in turrets) game.researches.Unlock(turret.research);
             host.Load("MissionTestEnemies");
-            host.Run(BuildTests.Build("LASER", 1.5f, 1.5f), "wait 8");
+            foreach (var turret in turrets) host.Run(BuildTests.Build(turret.type, turret.x, 1.5f), "wait 12");
             return game;
         }
 
@@ -66,12 +67,7 @@ namespace Tests
         {
             using (var host = new TestHost())
             {
-                var game = TestHost.Find<Game>();
-                host.Run("wait 4", "click UI/MainMenu/Campaign");
-                game.researches.Unlock(ResearchType.RAILGUN_TURRET);
-                game.researches.Unlock(ResearchType.MISSILE_TURRET);
-                host.Load("MissionTestEnemies");
-                host.Run(BuildTests.Build("IMPULSE_GUN", 1.5f, 1.5f), "wait 8", BuildTests.Build("MISSLE_LOUNCHER", -1.5f, 1.5f), "wait 12");
+                var game = StartTestMission(host, (ResearchType.RAILGUN_TURRET, "IMPULSE_GUN", 1.5f), (ResearchType.MISSILE_TURRET, "MISSLE_LOUNCHER", -1.5f));
                 Assert.All(game.map.NodeStructures, n => Assert.True(n.IsBuilded()));
 
                 var spawn = (SpawnPoint)game.missions.CurrentMission.GetType().GetField("laserShipsSpawn").GetValue(game.missions.CurrentMission);
