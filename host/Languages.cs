@@ -16,7 +16,6 @@ namespace Host
             new[] { "GAME_TITLE", "Space Defence", "Космическая оборона", "Weltraumverteidigung", "Défense spatiale" },
             new[] { "CAMPAIGN", "Campaign", "Кампания", "Kampagne", "Campagne" },
             new[] { "SURVIVAL", "Daily survival", "Ежедневное выживание", "Tägliches Überleben", "Survie du jour" },
-            new[] { "TUTORIAL", "Tutorial", "Обучение", "Tutorial", "Tutoriel" },
             new[] { "EXIT", "Exit", "Выход", "Beenden", "Quitter" },
             new[] { "DIFFICULTY", "Difficulty", "Сложность", "Schwierigkeit", "Difficulté" },
             new[] { "BACK", "Back", "Назад", "Zurück", "Retour" },

@@ -177,16 +177,7 @@ namespace Host
             Button(t, "Survival", "SURVIVAL", menu.StartSurvival);
             var dayTimer = Obj("DayTimer", t);
             dayTimer.Add<DayTimer>().Set("label", dayTimer.Add<Text>());
-            Button(t, "Tutorial", "TUTORIAL", menu.StartTutorial);
             Button(t, "Exit", "EXIT", app.Exit);
-
-            var difficulty = Obj("Difficulty", t).Add<DifficultyDropdown>();
-            difficulty.options = new List<Dropdown.OptionData>
-            {
-                new Dropdown.OptionData("EASY"), new Dropdown.OptionData("NORMAL"), new Dropdown.OptionData("HARD")
-            };
-            Localized(difficulty.transform, "Label", "DIFFICULTY");
-            difficulty.captionText = Label(difficulty.transform, "Caption", string.Empty);
 
             var planet = Obj("Planet", t);
             planet.Add<UIMeshRenderer>();
@@ -206,6 +197,15 @@ namespace Host
             Label(missionButton.transform, "Text", string.Empty);
             map.Set("missionButtonPrefab", missionButton).Set("missionsRoot", Obj("Missions", map.transform).transform);
             Button(map.transform, "Back", "BACK", map.Hide);
+
+            // The campaign's difficulty: the map shows only once the campaign's profile is loaded.
+            var difficulty = Obj("Difficulty", map.transform).Add<DifficultyDropdown>();
+            difficulty.options = new List<Dropdown.OptionData>
+            {
+                new Dropdown.OptionData("EASY"), new Dropdown.OptionData("NORMAL"), new Dropdown.OptionData("HARD")
+            };
+            Localized(difficulty.transform, "Label", "DIFFICULTY");
+            difficulty.captionText = Label(difficulty.transform, "Caption", string.Empty);
             menu.mapPanel = map;
 
             var rateUs = Obj("RateUs", t, false).Add<RateUsPanel>();

@@ -1,5 +1,5 @@
 /// <summary>
-/// Main menu: campaign with its mission map, the daily survival mission and the tutorial. It also
+/// Main menu: campaign with its mission map, and the daily survival mission. It also
 /// shows the rate request when the rate action asks for it.
 /// </summary>
 public class MainMenuScreen : UIPanel
@@ -28,12 +28,6 @@ public class MainMenuScreen : UIPanel
     public void StartSurvival()
     {
         GameModeInitializer.InitGameMode(GameMode.SURVIVAL);
-        StartFirstMission();
-    }
-
-    public void StartTutorial()
-    {
-        GameModeInitializer.InitGameMode(GameMode.TUTORIAL);
         StartFirstMission();
     }
 

@@ -27,6 +27,25 @@ public class MapPanel : UIPanel
         onShow?.Invoke();
     }
 
+    /// <summary>
+    /// A difficulty picked on the map loads that difficulty's progress, so the buttons are drawn
+    /// again.
+    /// </summary>
+    protected override void OnEnable()
+    {
+        Difficulty.onDifficultyChanged += OnDifficultyChanged;
+    }
+
+    private void OnDisable()
+    {
+        Difficulty.onDifficultyChanged -= OnDifficultyChanged;
+    }
+
+    private void OnDifficultyChanged(DifficultyValue difficulty)
+    {
+        Redraw();
+    }
+
     private void Redraw()
     {
         for (int i = 0; i < missionButtons.Count; i++)

@@ -42,6 +42,9 @@ public class UIController : MonoSingletone<UIController>
     {
         gameUIScreen.Hide();
         mainMenuScreen.Show();
-        mainMenuScreen.mapPanel.Show();
+        // Only the campaign has a map; its difficulty dropdown would take a survival run's
+        // difficulty as the campaign's.
+        if (GameModeInitializer.Mode == GameMode.CAMPAIGN)
+            mainMenuScreen.mapPanel.Show();
     }
 }

@@ -18,12 +18,12 @@ namespace Tests
                 host.Run("wait 4", "click UI/MainMenu/Campaign");
                 Assert.True(Mission1.isCompleted);
 
-                host.Run("click UI/MainMenu/Map/Back", "click UI/MainMenu/Difficulty", "click UI/MainMenu/Difficulty/Dropdown List/Item 0: EASY");
+                host.Run("click UI/MainMenu/Map/Difficulty", "click UI/MainMenu/Map/Difficulty/Dropdown List/Item 0: EASY");
                 Assert.True(Mission1.isCompleted);
-                host.Run("click UI/MainMenu/Difficulty", "click UI/MainMenu/Difficulty/Dropdown List/Item 2: HARD");
+                host.Run("click UI/MainMenu/Map/Difficulty", "click UI/MainMenu/Map/Difficulty/Dropdown List/Item 2: HARD");
                 Assert.False(Mission1.isCompleted);
 
-                host.Run("click UI/MainMenu/Difficulty", "click UI/MainMenu/Difficulty/Dropdown List/Item 1: NORMAL");
+                host.Run("click UI/MainMenu/Map/Difficulty", "click UI/MainMenu/Map/Difficulty/Dropdown List/Item 1: NORMAL");
                 Assert.True(Mission1.isCompleted);
                 PersistanceManager.Instance.ResetProgress();
                 Assert.False(Mission1.isCompleted);
