@@ -247,7 +247,7 @@ namespace Host
                 .Set("allyColor", Color.white).Set("enemyColor", Color.red).Set("signalColor", new Color(1, 0.5f, 0));
 
             var pause = Button(t, "Pause", "PAUSE", hud.Pause);
-            pause.gameObject.Add<ButtonInvokeKey>().Set("button", pause).Set("key", KeyCode.Escape);
+            var pauseKey = pause.gameObject.Add<ButtonInvokeKey>().Set("button", pause).Set("key", KeyCode.Escape);
             var speed = Button(t, "Speed", "SPEED");
             var toggle = speed.gameObject.Add<ButtonToggle>().Set("targetImage", speed.gameObject.Add<Image>())
                 .Set("spriteOn", new Sprite()).Set("spriteOff", new Sprite());
@@ -277,6 +277,7 @@ namespace Host
             hud.gameOverPanel.Set("resultText", Label(over, "Result", string.Empty)).Set("scoreText", Label(over, "Score", string.Empty))
                 .Set("bestScoreText", Label(over, "Best", string.Empty));
             Button(over, "ToMap", "TO_MAP", hud.gameOverPanel.ExitToMap);
+            pauseKey.Set("blockers", new List<GameObject> { hud.pausePanel.gameObject, hud.gameOverPanel.gameObject });
             return hud;
         }
 

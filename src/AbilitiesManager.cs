@@ -30,6 +30,14 @@ public class AbilitiesManager : MonoBehaviour
         cooldowns.Add(new AbilityCooldown(data));
     }
 
+    /// <summary>
+    /// Cooldowns run on mission time, which starts from zero with each mission.
+    /// </summary>
+    private void Start()
+    {
+        MonoSingletone<Game>.Instance.missions.onCurrentMissionBegin += mission => cooldowns.Clear();
+    }
+
     private void Update()
     {
         for (int i = cooldowns.Count - 1; i >= 0; i--)

@@ -50,6 +50,8 @@ public class GameTime : MonoBehaviour
     public void StartTimer()
     {
         Time = 0.0f;
+        // A smooth stop of the last mission must not stop this one.
+        StopAllCoroutines();
 
         UnPause();
         Scale = 1f;

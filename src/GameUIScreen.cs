@@ -91,6 +91,7 @@ public class GameUIScreen : CanvasUIPanel
 
         GameTime.onScaleChanged -= OnScaleChanged;
         DisposeButtons();
+        gameOverPanel.Hide();
     }
 
     /// <summary>
@@ -123,6 +124,8 @@ public class GameUIScreen : CanvasUIPanel
             button.transform.SetSiblingIndex(abilityButtons.Count);
             button.gameObject.name = ability.type.ToString();
             button.Init(ability);
+            // A pooled button keeps the disabled look that Dispose gave it.
+            button.SetInteractable(true);
             abilityButtons.Add(button);
         }
     }
@@ -177,7 +180,11 @@ public class GameUIScreen : CanvasUIPanel
         if (enabled)
             objectDragUI.Show();
         else
+        {
+            // The buy menu belongs to the dragged node, which is built or dropped by now.
             objectDragUI.Hide();
+            buyMenu.Hide();
+        }
     }
 
     private void OnWaveTimer(float time)

@@ -555,7 +555,7 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
 
     public void OnWorldDragBegin() { Game.Instance.events.dragBegin.Publish(this); }
     public virtual void OnWorldDrag() { }
-    public void OnWorldDragCancel() { }
+    public void OnWorldDragCancel() { DestroyImmediate(); }
     public virtual void OnWorldDragFinish() { Game.Instance.events.dragFinish.Publish(this); }
 
     public void OnBeginDrag(PointerEventData eventData) { WorldInputsManager.Instance.isDragOverWorldObject = true; }

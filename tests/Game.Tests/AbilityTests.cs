@@ -25,6 +25,13 @@ namespace Tests
                 Assert.DoesNotContain("UI/HUD/Abilities/REPAIR/Counter", host.Run("wait 30", "screen"));
                 host.Run("click UI/HUD/Abilities/REPAIR", "wait 1");
                 Assert.Equal(120, station.Health);
+
+                screen = host.Run("click UI/HUD/Pause", "click UI/HUD/PausePanel/Restart", "click UI/Confirmation/Confirm", "wait 2", "screen");
+                Assert.DoesNotContain("UI/HUD/Abilities/REPAIR/Counter", screen);
+                station = game.map.NodeStructures[0];
+                station.ApplyDamage(60);
+                host.Run("click UI/HUD/Abilities/REPAIR", "wait 1");
+                Assert.Equal(135, station.Health);
             }
         }
 

@@ -22,7 +22,8 @@ namespace Tests
             using (var host = new TestHost())
             {
                 var game = TestHost.Find<Game>();
-                var screen = host.Run(START, "click UI/HUD/Build/ENERGY_RELAY", "drag 0 0 3 -1", "screen");
+                host.Run(START, "key Alpha1", "click UI/HUD/DragUI/Cancel");
+                var screen = host.Run("click UI/HUD/Build/ENERGY_RELAY", "drag 0 0 3 -1", "screen");
                 Assert.Contains("UI/HUD/BuyMenu/Apply/Text: Build", screen);
                 Assert.NotNull(TestHost.Find<NodeLinker>());
 

@@ -21,6 +21,8 @@ namespace Tests
 
                 host.Run("key F");
                 Assert.Equal(2f, GameTime.Scale);
+                host.Run("key Escape", "key Escape", "click UI/HUD/PausePanel/Resume");
+                Assert.False(GameTime.IsPaused);
                 host.Run("key Escape");
                 Assert.True(host.Host.Find("UI/HUD/PausePanel").activeSelf);
                 host.Run("click UI/HUD/PausePanel/Restart", "key F");

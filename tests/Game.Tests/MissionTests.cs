@@ -61,8 +61,15 @@ namespace Tests
                 host.Run(START_MISSION_1);
                 game.map.NodeStructures[0].ApplyDamage(10000);
 
-                Assert.Contains("UI/HUD/GameOver/Result: Mission failed", host.Run("wait 1", "screen"));
+                Assert.Contains("UI/HUD/GameOver/Result: Mission failed", host.Run("wait 0.5", "screen"));
                 Assert.False(game.missions.GetDataByKey("Mission_1").isCompleted);
+
+                host.Run("key Escape");
+                Assert.False(host.Host.Find("UI/HUD/PausePanel").activeSelf);
+                var screen = host.Run("click UI/HUD/Pause", "click UI/HUD/PausePanel/ExitToMap", "click UI/Confirmation/Confirm",
+                    "click UI/MainMenu/Map/Missions/Mission_1", "wait 5", "screen");
+                Assert.DoesNotContain("UI/HUD/GameOver", screen);
+                Assert.True(GameTime.Time > 3);
             }
         }
 
