@@ -158,7 +158,6 @@ namespace Host
                 Research(ResearchType.FAST_BUILDING, 1, ResearchType.ENERGY_STORE),
                 Research(ResearchType.MISSILE_TURRET, 2),
                 Research(ResearchType.EMP_MISSILE, 2, ResearchType.MISSILE_TURRET),
-                Research(ResearchType.EXPLOSIVE_MISSILE, 2, ResearchType.MISSILE_TURRET),
                 Research(ResearchType.RAILGUN_TURRET, 2),
                 Research(ResearchType.TIME_BOOST_ABILITY, 1),
                 Research(ResearchType.TIME_SLOW_ABILITY, 1),

@@ -95,10 +95,12 @@ namespace Host
             };
             foreach (var (minerals, energy, prefab) in levels)
             {
+                // The first level's energy builds the structure, the later ones upgrade it.
+                var faster = data.levels.Count == 0 ? ResearchType.FAST_BUILDING : ResearchType.FAST_UPGRADE;
                 data.levels.Add(new ObjectLevelData
                 {
                     mineralsRequired = minerals,
-                    energyRequired = RInt(energy, (energy / 2, ResearchType.FAST_BUILDING)),
+                    energyRequired = RInt(energy, (energy / 2, faster)),
                     recycleReward = RInt(minerals / 2, (minerals * 3 / 4, ResearchType.RECYCLE_75), (minerals, ResearchType.RECYCLE_FULL)),
                     objectPrefab = prefab
                 });
@@ -413,7 +415,7 @@ namespace Host
 
         private void Abilities()
         {
-            void Ability<T>(AbilityType type, float coolDown, System.Action<T> configure) where T : AreaOfEffect
+            void Ability<T>(AbilityType type, ResearchType research, float coolDown, System.Action<T> configure) where T : AreaOfEffect
             {
                 var area = Engine.Prefab(type + "Area").Add<T>();
                 area.radius = 3;
@@ -427,14 +429,14 @@ namespace Host
                 phantomObject.Add<CircleCollider2D>().radius = 1;
                 var phantom = phantomObject.Add<Phantom>();
                 phantom.creatingArea = area;
-                abilities.Add(new AbilityData { type = type, icon = new Sprite(), coolDown = coolDown, phantom = phantom });
+                abilities.Add(new AbilityData { type = type, researchRequired = research, icon = new Sprite(), coolDown = coolDown, phantom = phantom });
             }
 
-            Ability<RepairEffect>(AbilityType.REPAIR, 30, a => a.repairPercent = 0.3f);
-            Ability<EnergizeEffect>(AbilityType.ENERGIZE, 30, a => a.energyPerPeriod = 1);
-            Ability<LocalTimeScaleEffect>(AbilityType.SPEED_UP_TIME, 40, a => a.multiplier = 2);
-            Ability<LocalTimeScaleEffect>(AbilityType.SLOW_DOWN_TIME, 40, a => a.multiplier = 0.5f);
-            Ability<DamageOverTimeEffect>(AbilityType.DAMAGE, 45, a => a.damagePerPeriod = 5);
+            Ability<RepairEffect>(AbilityType.REPAIR, ResearchType.REPAIR_AREA_ABILITY, 30, a => a.repairPercent = 0.3f);
+            Ability<EnergizeEffect>(AbilityType.ENERGIZE, ResearchType.ENERGY_AREA_ABILITY, 30, a => a.energyPerPeriod = 1);
+            Ability<LocalTimeScaleEffect>(AbilityType.SPEED_UP_TIME, ResearchType.TIME_BOOST_ABILITY, 40, a => a.multiplier = 2);
+            Ability<LocalTimeScaleEffect>(AbilityType.SLOW_DOWN_TIME, ResearchType.TIME_SLOW_ABILITY, 40, a => a.multiplier = 0.5f);
+            Ability<DamageOverTimeEffect>(AbilityType.DAMAGE, ResearchType.DAMAGE_AREA_ABILITY, 45, a => a.damagePerPeriod = 5);
         }
 
         private void Bars()

@@ -96,7 +96,7 @@ public class GameUIScreen : CanvasUIPanel
 
     /// <summary>
     /// One build button for every structure whose research is unlocked, on number keys from 1; one
-    /// button for every ability.
+    /// button for every ability whose research is unlocked.
     /// </summary>
     private void CreateButtons()
     {
@@ -120,6 +120,9 @@ public class GameUIScreen : CanvasUIPanel
 
         foreach (var ability in game.abilities.abilities)
         {
+            if (!game.researches.IsUnlocked(ability.researchRequired))
+                continue;
+
             var button = PoolManager.GetFromPool(abilityButtonPrefab, abilityButtonsRoot);
             button.transform.SetSiblingIndex(abilityButtons.Count);
             button.gameObject.name = ability.type.ToString();

@@ -93,7 +93,22 @@ namespace UnityEngine
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "com.game";
         public static int targetFrameRate { get; set; } = -1;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        /// <summary>The language of the system the program runs on: its UI culture, which follows
+        /// LANG and LC_ALL.</summary>
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+                {
+                    case "en": return SystemLanguage.English;
+                    case "ru": return SystemLanguage.Russian;
+                    case "de": return SystemLanguage.German;
+                    case "fr": return SystemLanguage.French;
+                    default: return SystemLanguage.Unknown;
+                }
+            }
+        }
         public static string lastOpenedUrl { get; private set; }
 
         public static void Quit() => Engine.QuitRequested = true;

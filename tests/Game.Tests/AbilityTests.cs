@@ -4,13 +4,22 @@ namespace Tests
 {
     public class AbilityTests
     {
+        /// <summary>Opens the abilities' researches and starts mission 1.</summary>
+        private static Game Start(TestHost host)
+        {
+            var game = TestHost.Find<Game>();
+            host.Run("wait 4", "click UI/MainMenu/Campaign");
+            foreach (var ability in game.abilities.abilities) game.researches.Unlock(ability.researchRequired);
+            host.Run("click UI/MainMenu/Map/Missions/Mission_1", "wait 2");
+            return game;
+        }
+
         [Fact]
         public void AnAbilityPlacesItsAreaTakesEffectAndCoolsDown()
         {
             using (var host = new TestHost())
             {
-                var game = TestHost.Find<Game>();
-                host.Run(MissionTests.START_MISSION_1);
+                var game = Start(host);
                 var station = game.map.NodeStructures[0];
                 station.ApplyDamage(60);
 
@@ -40,8 +49,7 @@ namespace Tests
         {
             using (var host = new TestHost())
             {
-                var game = TestHost.Find<Game>();
-                host.Run(MissionTests.START_MISSION_1);
+                var game = Start(host);
                 var station = game.map.NodeStructures[0];
                 host.Run("click UI/HUD/Abilities/SPEED_UP_TIME", "wait 1");
                 Assert.Equal(2f, (float)station.localTimeScale);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -86,7 +87,8 @@ namespace Tests
         [Fact]
         public void TheSystemLanguageIsTheDefaultAndAChoiceChangesEveryText()
         {
-            Application.systemLanguage = SystemLanguage.Russian;
+            var system = CultureInfo.CurrentUICulture;
+            CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
             try
             {
                 using (var host = new TestHost())
@@ -103,7 +105,7 @@ namespace Tests
             }
             finally
             {
-                Application.systemLanguage = SystemLanguage.English;
+                CultureInfo.CurrentUICulture = system;
             }
         }
     }

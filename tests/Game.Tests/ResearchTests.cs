@@ -28,7 +28,9 @@ namespace Tests
                 researches.Buy(store);
                 Assert.Equal(0, researches.ResearchPoints);
                 Assert.Contains("Analytics event RESEARCH RESEARCH_NAME=ENERGY_STORE", host.Log);
-                Assert.Contains("UI/HUD/Build/ENERGY_STORE/Name: Energy store", host.Run("click UI/MainMenu/Map/Missions/Mission_2", "wait 2", "screen"));
+                var screen = host.Run("click UI/MainMenu/Map/Missions/Mission_2", "wait 2", "screen");
+                Assert.Contains("UI/HUD/Build/ENERGY_STORE/Name: Energy store", screen);
+                Assert.Null(TestHost.Find<AbilityButton>());
 
                 host.Restart();
                 researches = TestHost.Find<Game>().researches;
@@ -39,6 +41,11 @@ namespace Tests
                 Assert.False(researches.IsUnlocked(ResearchType.ENERGY_STORE));
                 Assert.True(researches.IsUnlocked(ResearchType.LASER_TURRET));
                 Assert.Equal(1, researches.ResearchPoints);
+
+                researches.Buy(researches.GetResearch(ResearchType.REPAIR_AREA_ABILITY));
+                host.Run("click UI/MainMenu/Map/Missions/Mission_1", "wait 2");
+                Assert.Equal("REPAIR", TestHost.Find<AbilityButton>().gameObject.name);
+                Assert.Equal(1, host.Host.Find("UI/HUD/Abilities").transform.childCount);
             }
         }
     }

@@ -19,6 +19,9 @@ namespace Tests
         private readonly StringWriter output = new StringWriter();
         public GameHost Host { get; private set; }
 
+        /// <summary>Texts are checked in English, whatever the language of the machine that runs the tests.</summary>
+        static TestHost() => System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = System.Globalization.CultureInfo.InvariantCulture;
+
         public TestHost(string dataPath = null)
         {
             DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
