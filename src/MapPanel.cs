@@ -33,6 +33,7 @@ public class MapPanel : UIPanel
     /// </summary>
     protected override void OnEnable()
     {
+        base.OnEnable();
         Difficulty.onDifficultyChanged += OnDifficultyChanged;
     }
 
