@@ -190,6 +190,8 @@ public class PersistanceManager : MonoSingletone<PersistanceManager>
         var difficultySave = PlayerPrefs.GetString(DIFFICULTY_PROFILE_KEY);
         if (!string.IsNullOrEmpty(difficultySave))
             Difficulty.Load(difficultySave);
+        else
+            Difficulty.SilentChange(DifficultyValue.NORMAL);
     }
 
     public void SaveGameProgress()

@@ -30,7 +30,7 @@ namespace Tests
             using (var host = new TestHost())
             {
                 var missions = TestHost.Find<Game>().missions;
-                host.Run("wait 4", "click UI/MainMenu/Campaign", "click UI/MainMenu/Map/Back", "click UI/MainMenu/Survival", "wait 2");
+                host.Run("wait 4", "click UI/MainMenu/Survival", "wait 2");
                 Assert.Equal(GameMode.SURVIVAL, GameModeInitializer.Mode);
                 Assert.Equal(DifficultyValue.SURVIVAL, Difficulty.DifficultyValue);
                 Assert.IsType<SurvivalMission>(missions.CurrentMission);
@@ -39,6 +39,7 @@ namespace Tests
                 var best = missions.GetDataByKey("Survival").bestScore;
                 Assert.Equal(DifficultyValue.SURVIVAL, Difficulty.DifficultyValue);
                 Assert.Contains("UI/MainMenu/Map/Difficulty/Caption: NORMAL", host.Run("click UI/MainMenu/Campaign", "screen"));
+                Assert.Contains("Save game progress NORMAL", host.Run("click UI/MainMenu/Map/Missions/Mission_1", "wait 2"));
                 Assert.False(File.Exists(Path.Combine(host.DataPath, "HARD.sav")));
 
                 host.Restart();
