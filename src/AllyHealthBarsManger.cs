@@ -30,6 +30,8 @@ public class AllyHealthBarsManger : BarsManger<SpaceObjectBehaviour>
         {
             Game.Instance.map.onAllyAdded -= SubscribeHealthBar;
             Game.Instance.map.onAllyRemoved -= UnsubscribeHealthBar;
+            for (int i = 0; i < Game.Instance.map.AlliesObjects.Count; i++)
+                Game.Instance.map.AlliesObjects[i].onHealthChanged -= UpdateBar;
         }
     }
 

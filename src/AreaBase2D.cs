@@ -112,8 +112,9 @@ public abstract class AreaBase2D : BaseBehaviour
     {
         base.OnDisable();
 
-        // Disabling unregisters the area and ends its overlaps, so a disabled area leaves no stale
-        // entries.
+        // Disabling unregisters the area, ends its overlaps and stops its polling, so a disabled area
+        // leaves no stale entries and OnEnable starts a single routine again.
+        StopAllCoroutines();
         Dispose();
     }
 

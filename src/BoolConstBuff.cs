@@ -7,6 +7,6 @@ public class BoolConstBuff : Buff<bool>
 
     public override bool Buffed (bool value)
     {
-        return true;
+        return newValue;
     }
 }

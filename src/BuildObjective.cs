@@ -24,6 +24,8 @@ public class BuildObjective : ObjectiveBase
         base.Dispose();
         Game.Instance.map.onNodeBehaviourAdded -= OnPlayerStartedToBuildStructure;    
         Game.Instance.map.onNodeBehaviourRemoved -= OnNodeMapChanged;
+        for (int i = 0; i < Game.Instance.map.NodeStructures.Count; i++)
+            Game.Instance.map.NodeStructures[i].onBuildingFinished -= OnNodeMapChanged;
     }
 
 	/// <summary>

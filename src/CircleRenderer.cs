@@ -21,6 +21,7 @@ public class CircleRenderer : MonoBehaviour
     private void Awake()
     {
         lineRenderer = GetComponent<LineRenderer>();
+        Redraw();
     }
     #endregion
     #region Privates

@@ -28,6 +28,7 @@ public class EnemyHealthBarsManger : BarsManger<SpaceObjectBehaviour>
         {
             Game.Instance.map.onEnemyAdded -= SubscribeHealthBar;
             Game.Instance.map.onEnemyRemoved -= UnsubscribeHealthBar;
+            Game.Instance.map.EnemiesObjects.ForEach((s) => s.onHealthChanged -= UpdateBar);
         }
     }
 

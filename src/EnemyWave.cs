@@ -66,6 +66,13 @@ public class EnemyWave : MonoBehaviour
             }
         }
         isSpawning = false;
+        // Every ship may already be destroyed while the last ones were still to come.
+        if (aliveEnemiesCount <= 0)
+        {
+            onWaveEnd?.Invoke();
+            HideWaveSignals();
+            Dispose();
+        }
     }
 
     private IEnumerator WaveTimer(float timer)

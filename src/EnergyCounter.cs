@@ -31,6 +31,8 @@ public class EnergyCounter : MonoBehaviour
         {
             Game.Instance.map.onNodeBehaviourAdded -= SubscribeOnEnergyNode;
             Game.Instance.map.onNodeBehaviourRemoved -= UnsubscribeEnergyNode;
+            for (int i = 0; i < Game.Instance.map.NodeStructures.Count; i++)
+                UnsubscribeEnergyNode(Game.Instance.map.NodeStructures[i]);
         }
     }
 
@@ -39,8 +41,8 @@ public class EnergyCounter : MonoBehaviour
         var energyNode = node as EnergySource;
         if (energyNode != null)
         {
-            // Each enable adds a handler per node; the matching removal only happens when a node
-            // is removed from the map.
+            // Each enable adds a handler per node; it is removed when the node leaves the map or
+            // this counter is disabled.
             energyNode.onEnergyChanged += UpdateCounter;
         }
     }

@@ -233,10 +233,11 @@ public class GameMap : MonoBehaviour
     {
         if (queueUpdating && nextNodeInEnergyQueue != null)
         {
-            TryTransmitEnergy(nextNodeInEnergyQueue.Value);
-            // Next is read after TryTransmitEnergy, which may have removed the current node from
-            // the queue.
-            nextNodeInEnergyQueue = nextNodeInEnergyQueue.Next;
+            var current = nextNodeInEnergyQueue;
+            // Next is read before TryTransmitEnergy, which unlinks the current node from the queue
+            // when it serves it.
+            nextNodeInEnergyQueue = current.Next;
+            TryTransmitEnergy(current.Value);
             if (nextNodeInEnergyQueue == null)
                 queueUpdating = false;
         }

@@ -55,7 +55,7 @@ public class HyperJumpCameraEffect : MonoBehaviour
             // Unscaled time lets the zoom-in finish even while the game is paused.
             progress += Time.unscaledDeltaTime;
             yield return null;
-            cam.enabled = true;
         }
+        cam.enabled = true;
     }
 }

@@ -26,6 +26,10 @@ public class MapData : ScriptableObject
     public Vector2[] startPositions;
     public ObjectLocationData[] resourcesLocation;	
 
+    public MapData()
+    {
+    }
+
     /// <summary>
     /// This copies the local transforms of the given resources.
     /// </summary>

@@ -202,11 +202,12 @@ public class Miner : NodeBehaviour
 	public override void DestroyImmediate ()
 	{
 		IsMining = false;
-        // Links are destroyed but left in the list, so the pooled miner keeps stale entries.
         for (int i = 0; i < ResourceLinks.Count; i++)
         {
             ResourceLinks[i].Destroy();
         }
+        // The pooled miner starts its next use with no links.
+        ResourceLinks.Clear();
 		base.DestroyImmediate ();
     }
 

@@ -179,9 +179,7 @@ public class Mission_5 : MissionBase
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            // topRight is the last slot in every circle, so it can get a second spawn per circle
-            // while topLeft is never used.
-            topRight.Spawn(spawnCount, shipPreafb);
+            topLeft.Spawn(spawnCount, shipPreafb);
 
             yield return new WaitForGameSeconds(circleDelta);
         }

@@ -110,7 +110,7 @@ public class Mission_6 : MissionBase
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            topRight.Spawn(spawnCount, shipPreafb);
+            topLeft.Spawn(spawnCount, shipPreafb);
 
             yield return new WaitForGameSeconds(circleDelta);
         }

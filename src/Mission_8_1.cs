@@ -141,7 +141,7 @@ public class Mission_8_1 : MissionBase
             left.Spawn(spawnCount, shipPreafb);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            topRight.Spawn(spawnCount, shipPreafb);
+            topLeft.Spawn(spawnCount, shipPreafb);
 
             yield return new WaitForGameSeconds(circleDelta);
         }

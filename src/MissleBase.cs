@@ -67,9 +67,9 @@ public abstract class MissleBase : ShellBehaviour
                 targetDir = Target.Area.Center - (Vector2)transform.position;
                 targedDistance = Target.Area.Distance(transform.position);
                 if (detonateIfNegativeDirection) {
-                    // Scaling by the dot product makes distance negative once the target is
-                    // behind, ending the loop at once.
-                    targedDistance *= Vector2.Dot(transform.up, targetDir);
+                    // Scaling by the sign of the dot product makes distance negative once the
+                    // target is behind, ending the loop at once.
+                    targedDistance *= Mathf.Sign(Vector2.Dot(transform.up, targetDir));
                 }
             }
 

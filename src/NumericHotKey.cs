@@ -33,7 +33,7 @@ public class NumericHotKey : UnityEventKey
             case 11:
                 return KeyCode.Minus;
             case 12:
-                return KeyCode.Plus;
+                return KeyCode.Equals;
 
         }
         Debug.LogError("Unsupported key for number: " + keyNumber);

@@ -98,6 +98,8 @@ public class ObjectInfoPanel : UIPanel
 	private void UpdateView()
 	{
 		Clear();
+		// The handlers below are removed from the object shown now, even after infoObject changes.
+		var shownObject = infoObject;
 
 		// A type without data leaves the panel cleared but showing the previous texts, and only
 		// logs.
@@ -183,10 +185,8 @@ public class ObjectInfoPanel : UIPanel
 						{
 							var nextStation = objectLevelData.objectPrefab as EnergyStation;
 
-							// The next-level charge is per second of cooldown while the current
-							// value is per cycle, so the shown delta compares two different
-							// measures.
-							nCharge = nextStation.energyPerProductionCycle / nextStation.energyProducingCooldown;
+							nCharge = nextStation.energyPerProductionCycle;
+							nCooldown = nextStation.energyProducingCooldown;
 
 							nCap = nextStation.Capacity;
 							nextNHealth = nextStation.MaxHealth;
@@ -324,7 +324,7 @@ public class ObjectInfoPanel : UIPanel
 				circle.Init(clr, data.bigIcon);
 
 				infoObject.onHealthChanged += UpdateHealth;
-				onClear.AddListener(() => infoObject.onHealthChanged -= UpdateHealth);
+				onClear.AddListener(() => shownObject.onHealthChanged -= UpdateHealth);
 
 				UpdateHealth(infoObject);
 
@@ -358,13 +358,13 @@ public class ObjectInfoPanel : UIPanel
 				circle.Init(clr, data.bigIcon);
 
 				infoObject.onHealthChanged += UpdateHealth;
-				onClear.AddListener(() => infoObject.onHealthChanged -= UpdateHealth);
+				onClear.AddListener(() => shownObject.onHealthChanged -= UpdateHealth);
 
 				UpdateHealth(infoObject);
 			}
 
 			infoObject.onDestroy += HideOnObjectDestroy;
-			onClear.AddListener(() => infoObject.onDestroy -= HideOnObjectDestroy);
+			onClear.AddListener(() => shownObject.onDestroy -= HideOnObjectDestroy);
 
 			// Localize is called after all format arguments are set so the text is built once with
 			// the final values.
@@ -374,6 +374,9 @@ public class ObjectInfoPanel : UIPanel
 		{
 			Debug.Log("No info!");
 		}
+
+		// A rebuild after a level or process change can change the number of button rows.
+		UpdateSize();
 	}
 
 	/// <summary>

@@ -55,6 +55,12 @@ public class ObjectiveUI : BaseBehaviour
 		objective.onCompleted += SetCompleted;
 		objective.onFail += SetFailed;
 		objective.onProgressChanged += UpdateProgress;
+
+		// An objective finished before the panel opened shows its status at once.
+		if (objective.IsCompleted)
+			SetCompleted();
+		else if (objective.IsFailed)
+			SetFailed();
 	}
 
 	private void SetFailed()

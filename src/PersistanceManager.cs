@@ -308,12 +308,12 @@ public class PersistanceManager : MonoSingletone<PersistanceManager>
         {
             // Load version 1.04 or lower
             var version = PlayerPrefs.GetString(VERSION_PROFILE_KEY);
-            int versionVal = 0;
-            // Example: "1.04" becomes 104. A string that does not parse gives 0, which the next
-            // check skips.
-            int.TryParse(version.Replace(".", string.Empty), out versionVal);
+            decimal versionVal = 0;
+            // Example: "1.04" reads as 1.04 and "1.1" as 1.1, which is later. A string that does
+            // not parse gives 0, which the next check skips.
+            decimal.TryParse(version, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out versionVal);
 
-            if (versionVal != 0 && versionVal <= 104)
+            if (versionVal != 0 && versionVal <= 1.04m)
             {
                 LoadDifficultyProfile();
 

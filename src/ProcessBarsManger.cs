@@ -17,6 +17,7 @@ public class ProcessBarsManger : BarsManger<NodeBehaviour>
 	{
 		MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded += SubscribeProcessBar;
 		MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += RemoveObjectBar;
+		MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += UnsubscribeHealthBar;
 	}
 
 	private void OnDisable()
@@ -27,6 +28,7 @@ public class ProcessBarsManger : BarsManger<NodeBehaviour>
 		{
 			MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded -= SubscribeProcessBar;
 			MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= RemoveObjectBar;
+			MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= UnsubscribeHealthBar;
 		}
 	}
 

@@ -10,6 +10,7 @@ public class SafeInt
     [SerializeField]
     private int value;
 
+    [SerializeField]
     private int randomPart;
 
     public SafeInt(int int32)

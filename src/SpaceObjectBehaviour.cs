@@ -72,7 +72,8 @@ public class SpaceObjectBehaviour : BaseBehaviour, IClickableWorldObject
         // Damage is not clamped, so health can go below zero.
         Health -= damage;
 
-        if(Health <= 0)
+        // A hit that lands after the object was destroyed destroys it no second time.
+        if(Health <= 0 && !IsDestroyed)
         {
             // onDestroyByDamage runs before Destroy, while the object is still active and not yet
             // marked destroyed.

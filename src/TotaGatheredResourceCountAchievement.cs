@@ -36,7 +36,8 @@ public class TotaGatheredResourceCountAchievement : AchievementBase
 
     private void Check(ResourceType resType, int resCount)
     {
-        // The resType argument is not checked, so gains of every resource type are added.
+        if (resType != resource)
+            return;
         count += resCount;
         Report((float)count / requiredCount);
     }

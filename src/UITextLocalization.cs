@@ -9,6 +9,7 @@ public class UITextLocalization : LocalizationComponent
     private Text m_text;
 
     private object[] args;
+    private string sourceText;
     #endregion
 
     #region PROPERTIES
@@ -30,7 +31,8 @@ public class UITextLocalization : LocalizationComponent
     #region PUBLIC METHODS
 
     /// <summary>
-    /// With no key the current text itself is used as the key.
+    /// With no key the text first shown is used as the key, so a later call looks up that key again
+    /// and not its translation.
     /// </summary>
     public override void Localize()
     {
@@ -39,7 +41,9 @@ public class UITextLocalization : LocalizationComponent
         string text;
         if (string.IsNullOrEmpty(Key))
         {
-            text = LocalizationManager.Instance.Get(Text.text);
+            if (sourceText == null)
+                sourceText = Text.text;
+            text = LocalizationManager.Instance.Get(sourceText);
         }
         else
         {

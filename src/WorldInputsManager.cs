@@ -246,7 +246,8 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>
 
 					if (DragObject == null)
 					{
-						if (UIController.Instance.IsPointerOverUI || clickDelta > OverlapRadius)
+						// A touch that the system cancelled is no click.
+						if (touch.phase == TouchPhase.Canceled || UIController.Instance.IsPointerOverUI || clickDelta > OverlapRadius)
 						{
 							ClickedObject = null;
 						}
@@ -254,6 +255,10 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>
 						{
 							ProcessWorldPointerClick(cameraControls.CurrentPressWorldPosition);
 						}
+					}
+					else if (touch.phase == TouchPhase.Canceled)
+					{
+						CancelDrag();
 					}
 					else
 					{

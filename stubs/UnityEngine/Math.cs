@@ -254,6 +254,7 @@ namespace UnityEngine
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int i) => Math.Abs(i);
+        public static float Sign(float f) => f >= 0f ? 1f : -1f;
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);

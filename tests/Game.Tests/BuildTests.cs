@@ -104,6 +104,17 @@ namespace Tests
                 host.Run("wait 16");
                 Assert.DoesNotContain(relay, game.map.EnergyQueue);
                 Assert.Equal(0, relay.EnergyBalance);
+
+                // While paused no station produces, so one gain of energy must serve every queued node.
+                host.Run("click UI/HUD/Pause");
+                near.Energy = 0;
+                far.Energy = 0;
+                Node<EnergyRelay>(game, 1).EnergyBalance = -2;
+                relay.EnergyBalance = -2;
+                Assert.Equal(2, game.map.EnergyQueue.Count);
+                near.Energy = 10;
+                host.Run("wait 0.1");
+                Assert.Empty(game.map.EnergyQueue);
             }
         }
 

@@ -91,14 +91,16 @@ namespace Tests
                 Assert.Empty(game.map.EnemiesObjects);
 
                 var objective = game.missions.CurrentMission.GetObjective<SurviveForWavesObjective>();
-                host.Run("wait 7");
-                Assert.Equal(3, game.map.EnemiesObjects.Count + MissionStats.Instance.EnemiesDestoyed);
+                host.Run("wait 5");
+                while (game.map.EnemiesObjects.Count < 3) host.Run("wait 0.1");
                 Assert.Equal(0, objective.CurrentWaveIndex);
-                game.map.EnemiesObjects.ToList().ForEach(e => e.ApplyDamage(1000));
+                // The wave's last ship has just come; a second, late hit pools no ship twice.
+                game.map.EnemiesObjects.ToList().ForEach(e => { e.ApplyDamage(1000); e.ApplyDamage(1000); });
                 host.Run("wait 2");
                 Assert.Equal(1, objective.CurrentWaveIndex);
                 host.Run("wait 10");
                 Assert.Equal(6, game.map.EnemiesObjects.Count + MissionStats.Instance.EnemiesDestoyed);
+                Assert.Equal(3, game.map.EnemiesObjects.Distinct().Count());
             }
         }
 
@@ -112,6 +114,14 @@ namespace Tests
                 host.Load("Mission_10");
                 var nest = TestHost.Find<SpawnNest>();
                 Assert.Equal(3, game.map.EnemiesObjects.Count(e => ((AttackSpaceshipBehaviour)e).defenseTarget == nest));
+
+                host.Load("Mission_6");
+                // The first death circle's last slot, near the minute, is the top left point.
+                var topLeft = (SpawnPoint)game.missions.CurrentMission.GetType().GetField("topLeft").GetValue(game.missions.CurrentMission);
+                var spawned = new System.Collections.Generic.List<Vector2>();
+                game.map.onEnemyAdded += e => spawned.Add(e.WorldPosition);
+                host.Run("wait 58");
+                Assert.Contains(spawned, p => Vector2.Distance(p, topLeft.transform.position) < 3);
 
                 host.Load("Mission_6");
                 var wave = (WaveSpawnPoint)game.missions.CurrentMission.GetType().GetField("bottom").GetValue(game.missions.CurrentMission);

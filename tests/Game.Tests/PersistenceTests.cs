@@ -49,6 +49,15 @@ namespace Tests
                 Assert.Equal(DifficultyValue.NORMAL, Difficulty.DifficultyValue);
                 Assert.Equal("1.20", PlayerPrefs.GetString("VERSION"));
             }
+
+            dir = Path.Combine(Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"VERSION\":\"1.2\",\"DIFFICULTY\":\"{\\\"difficultyValue\\\":0}\"}");
+            using (var host = new TestHost(dir))
+            {
+                host.Run("wait 4", "click UI/MainMenu/Campaign");
+                Assert.Equal(DifficultyValue.EASY, Difficulty.DifficultyValue);
+            }
         }
 
         [Fact]

@@ -63,6 +63,8 @@ namespace Tests
                 game.resources.Add(ResourceType.MINERAL, 2000);
                 Assert.Equal(100, Social.achievements[GPGSIds.achievement_king_of_minerals]);
                 Assert.Equal(24, Social.achievements[GPGSIds.achievement_we_need_more_minerals], 3);
+                game.resources.Add(ResourceType.NONE, 500);
+                Assert.Equal(24, Social.achievements[GPGSIds.achievement_we_need_more_minerals], 3);
 
                 host.Run(BuildTests.Build("LASER", 1.5f, 1.5f), "wait 10");
                 Assert.Equal(100, Social.achievements[GPGSIds.achievement_adherent_of_lasers]);
