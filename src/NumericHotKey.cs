@@ -3,8 +3,8 @@ using UnityEngine;
 public class NumericHotKey : UnityEventKey
 {
     /// <summary>
-    /// Keys 1 to 9 map to their digits, 10 to 0, then 11 to Minus and 12 to Plus; anything else
-    /// logs an error and returns None.
+    /// Keys 1 to 9 map to their digits, 10 to 0, then 11 to Minus and 12 to the key after it, Equals;
+    /// anything else logs an error and returns None.
     /// </summary>
     public static KeyCode NumToCode(int keyNumber)
     {
