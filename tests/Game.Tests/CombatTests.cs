@@ -91,8 +91,8 @@ namespace Tests
                 Assert.Empty(game.map.EnemiesObjects);
 
                 var objective = game.missions.CurrentMission.GetObjective<SurviveForWavesObjective>();
-                host.Run("wait 5");
-                while (game.map.EnemiesObjects.Count < 3) host.Run("wait 0.1");
+                host.Run("wait 5.2");
+                Assert.Equal(3, game.map.EnemiesObjects.Count + MissionStats.Instance.EnemiesDestoyed);
                 Assert.Equal(0, objective.CurrentWaveIndex);
                 // The wave's last ship has just come; a second, late hit pools no ship twice.
                 game.map.EnemiesObjects.ToList().ForEach(e => { e.ApplyDamage(1000); e.ApplyDamage(1000); });
