@@ -36,8 +36,8 @@ public abstract class LinkerBase<F, S> : BaseBehaviour where F : ILinkable where
         FirstNode = nodeOne;
         SecondNode = nodeTwo;
 
-        // Layer 9 is set on every init, so pooled linkers reused from another layer are reset.
-        gameObject.layer = 9;
+        // The layer is set on every init, so pooled linkers reused from another layer are reset.
+        gameObject.layer = Game.NOT_BUILDED_LAYER;
         UpdatePositions();
     }
     protected void SetColor(Color color)

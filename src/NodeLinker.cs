@@ -56,9 +56,9 @@ public class NodeLinker : TexturedLinker<NodeBehaviour, NodeBehaviour>
     }
     private void OnTriggerStay2D(Collider2D other)
     {
-        // Once collided it stays so until exit; layer 10 linkers and layer 13 colliders never set
+        // Once collided it stays so until exit; committed linkers and ability colliders never set
         // collision.
-        if(IsCollided || gameObject.layer == 10 || other.gameObject.layer == 13){
+        if(IsCollided || gameObject.layer == Game.OBSTACLES_LAYER || other.gameObject.layer == Game.ABILITIES_LAYER){
             return;
         }
 
@@ -78,7 +78,7 @@ public class NodeLinker : TexturedLinker<NodeBehaviour, NodeBehaviour>
     }
     private void OnTriggerExit2D()
     {
-        if (gameObject.layer == 10) {
+        if (gameObject.layer == Game.OBSTACLES_LAYER) {
             return;
         }
         

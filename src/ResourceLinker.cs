@@ -31,8 +31,7 @@ public class ResourceLinker : TexturedLinker<Miner, ResourcePoint>
                 lineRenderer.startWidth = lineRenderer.endWidth = .1f;
                 break;
             case LineStyle.FORBIDDEN:              
-                // Same colour value as Constants.Colors.redColor.
-                SetColor(new Color(251f / 255f, 62f / 255f, 47f / 255f, 1f));
+                SetColor(Constants.Colors.redColor);
                 lineRenderer.startWidth = lineRenderer.endWidth = .07f;
                 SetTexture(dottedTexture, tile * length);
                 break;

@@ -69,8 +69,8 @@ public class ResourceObject : SpaceObjectBehaviour, ISelectableWorldObject
 
     public virtual void OnWorldSelect()
     {
-        // Only objects on layer 8 publish a selection. Deselection always publishes.
-        if (gameObject.layer == 8)
+        // Only objects on the built layer publish a selection. Deselection always publishes.
+        if (gameObject.layer == Game.BUILDED_LAYER)
             MonoSingletone<Game>.Instance.events.objectSelected.Publish(this);
     }
 
