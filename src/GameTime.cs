@@ -76,7 +76,7 @@ public class GameTime : MonoBehaviour
         }
 
         // The counter resets to zero, so any overshoot past 60 seconds is dropped.
-        if (minuteTimerRealtime >= 60.0f)
+        if (minuteTimerRealtime >= MINUTE)
         {
             minuteTimerRealtime = 0.0f;
             if (onMinute != null)
@@ -112,10 +112,10 @@ public class GameTime : MonoBehaviour
         yield return null;
 
         float progress = 0.0f;
-        float ts = Scale;
+        float startScale = Scale;
         while (progress <= 1.0f)
         {
-            Scale = Mathf.Lerp(ts, 0, progress);
+            Scale = Mathf.Lerp(startScale, 0, progress);
             progress += UnityEngine.Time.unscaledDeltaTime;
             yield return null;
         }

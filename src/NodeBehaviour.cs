@@ -72,7 +72,7 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
     protected override void OnHealthChanged() {
         base.OnHealthChanged();
         if (healthCircle == null) { return; }
-        healthCircle.SetProgress((Health / (float)MaxHealth));
+        healthCircle.SetProgress(Health / MaxHealth);
     }
 
     public bool IsBuilded() { return Level > 0; }
@@ -123,9 +123,9 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
 
     public Vector3 LinkPosition { get { return transform.position; } }
     /// <summary>
-    /// Layer 8 marks a placed node; PlaceOnMap sets it.
+    /// The built layer marks a placed node; PlaceOnMap sets it.
     /// </summary>
-    public bool IsPlacedOnMap { get { return gameObject.layer == 8; } }
+    public bool IsPlacedOnMap { get { return gameObject.layer == Game.BUILDED_LAYER; } }
 
     public bool IsCollided {
         get { return m_isCollided; }
@@ -214,8 +214,8 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
                 linker.SecondNode.Links.Add(linker);
             }
 
-            // Layer 10 marks a committed link.
-            linker.gameObject.layer = 10;
+            // The obstacles layer marks a committed link.
+            linker.gameObject.layer = Game.OBSTACLES_LAYER;
         }
     }
 
@@ -378,7 +378,7 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
 
     public void PlaceOnMap() {
         Game.Instance.map.Add(this);
-        gameObject.layer = 8;
+        gameObject.layer = Game.BUILDED_LAYER;
 
         // Once placed, the node no longer takes part in physics, so trigger collision tracking
         // stops.
@@ -439,7 +439,7 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
         OnStartBuildingProcess();
 
         int levelAfterBuilding = 1;
-        int needEnergy = (int)objectData.GetLevelData(levelAfterBuilding).energyRequired;
+        int needEnergy = objectData.GetLevelData(levelAfterBuilding).energyRequired;
 
         if (onProcessProgressChanged != null) { onProcessProgressChanged(this, CurrentProcess); }
         // Blocks until the full energy cost has been paid, one unit at a time.
@@ -467,7 +467,7 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
         float progr = 0;
         while (progr < needEnergy) {
             // Does not start a new unit while the balance is negative.
-            if (!(EnergyBalance >= 0F)) {
+            if (EnergyBalance < 0F) {
                 yield return null;
                 continue;
             }
@@ -492,7 +492,7 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
             if (onProcessProgressChanged != null) { onProcessProgressChanged(this, process); }
 
             // No cooldown after the final unit, so completion is not delayed.
-            delay.Update(progr >= needEnergy ? 0.0F : PROCESS_COOLDOWN / (float)localTimeScale);
+            delay.Update(progr >= needEnergy ? 0.0F : PROCESS_COOLDOWN / localTimeScale);
             yield return delay;
         }
     }
@@ -513,8 +513,8 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
 
     public void Recycle() {
         // The reward is read before destruction, while the level data is still reachable.
-        Game.Instance.resources.Add(ResourceType.MINERAL, (int)CurrentLevelData.recycleReward, true);
-        if (onRecycled != null) { onRecycled((int)CurrentLevelData.recycleReward); }
+        Game.Instance.resources.Add(ResourceType.MINERAL, CurrentLevelData.recycleReward, true);
+        if (onRecycled != null) { onRecycled(CurrentLevelData.recycleReward); }
         DestroyImmediate();
     }
 
@@ -537,8 +537,8 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
     }
 
     private void OnTriggerStay2D(Collider2D other) {
-        // Layer 13 objects never count as blocking placement.
-        if (other.gameObject.layer == 13) { return; }
+        // Abilities never count as blocking placement.
+        if (other.gameObject.layer == Game.ABILITIES_LAYER) { return; }
 
         IsCollided = true;
     }
@@ -548,7 +548,7 @@ public abstract class NodeBehaviour : SpaceObjectBehaviour, IDraggableWorldObjec
     /// </summary>
     private void OnTriggerExit2D() { IsCollided = false; }
 
-    public bool IsDraggable { get { return gameObject.layer == 9; } }
+    public bool IsDraggable { get { return gameObject.layer == Game.NOT_BUILDED_LAYER; } }
 
     public virtual void OnWorldSelect() { Game.Instance.events.objectSelected.Publish(this); }
     public virtual void OnWorldDeselect() { Game.Instance.events.objectDeselected.Publish(this); }

@@ -18,8 +18,7 @@ public class NodeUpgradeFeature : NodeFeatureBase
         {
             ObjectLevelData nextLevel = Node.objectData.GetLevelData(Node.ActualNextLevel);
             mineralsCost = nextLevel.mineralsRequired;
-            // energyRequired is truncated to an int.
-            energyCost = (int)nextLevel.energyRequired;
+            energyCost = nextLevel.energyRequired;
         }
     }
 

@@ -36,9 +36,7 @@ public static class PoolManager
 
     public static T GetFromPool<T>(T prefab, MonoBehaviour parent) where T : BaseBehaviour
     {
-        var fromPool = GetFromPool(prefab, parent.transform);
-
-        return fromPool;
+        return GetFromPool(prefab, parent.transform);
     }
 
     public static T GetFromPool<T>(T prefab, Transform parent) where T : BaseBehaviour
@@ -66,6 +64,6 @@ public static class PoolManager
             pool = new Stack<BaseBehaviour>();
         }
 
-        pool.Push(obj as BaseBehaviour);
+        pool.Push(obj);
     }
 }

@@ -34,7 +34,7 @@ public class RepairEffect : AreaOfEffect
         if (spaceObject is NodeBehaviour)
         {
             // Example: repairPercent 0.25 on MaxHealth 400 heals 100.
-            spaceObject.Heal((float)spaceObject.MaxHealth * repairPercent);
+            spaceObject.Heal(spaceObject.MaxHealth * repairPercent);
         }
     }
 }
