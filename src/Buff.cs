@@ -13,16 +13,16 @@ public abstract class Buff<T> : NonGenericBuff
     public override void Apply(SpaceObjectBehaviour obj)
     {
         // Matches on characteristic as well as type, so one buff reaches only its own stat.
-        var bfs = obj.GetComponentsInChildren<Buffable<T>>().Where(
+        var buffables = obj.GetComponentsInChildren<Buffable<T>>().Where(
             buffable => buffable.characteristic == characteristic).ToList();
-        bfs.ForEach(b => b.buffs.Add(this));
+        buffables.ForEach(b => b.buffs.Add(this));
     }
 
     public override void Unapply(SpaceObjectBehaviour obj)
     {
-        var bfs = obj.GetComponentsInChildren<Buffable<T>>().Where(
+        var buffables = obj.GetComponentsInChildren<Buffable<T>>().Where(
             buffable => buffable.characteristic == characteristic).ToList();
         // Removes only one occurrence per call, so every Apply needs its own Unapply.
-        bfs.ForEach(b => b.buffs.Remove(this));
+        buffables.ForEach(b => b.buffs.Remove(this));
     }
 }

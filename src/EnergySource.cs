@@ -10,12 +10,12 @@ public abstract class EnergySource : EnergyRelay
         get { return m_energy; }
         set
         {
-            float saveEnergyValue = m_energy;
+            float previousEnergy = m_energy;
             // Example: with capacity 10, setting 15 stores 10.
             m_energy = Mathf.Clamp(value, 0, Capacity);
             // Compares the requested value, not the clamped one, so an increase blocked by the cap
             // still raises the increase event.
-            if (value >= saveEnergyValue)
+            if (value >= previousEnergy)
             {
                 if (IsBuilded())
                 {

@@ -74,10 +74,10 @@ public class GraphPathFinder
         // Callers pass a negative balance, so the magnitude is used.
         requiredEnergy = Mathf.Abs(requiredEnergy);
 
-        List<NodeBehaviour> list = GetCachedPath(startNode, requiredEnergy, out findedEnergyStructure);
+        List<NodeBehaviour> path = GetCachedPath(startNode, requiredEnergy, out findedEnergyStructure);
 
         //energy source for path was not found in cache, try to find it again
-        if (list == null)
+        if (path == null)
         {
             findedEnergyStructure = null;
 
@@ -100,20 +100,20 @@ public class GraphPathFinder
 
             if (findedEnergyStructure != null)
             {
-                list = new List<NodeBehaviour>();
-                // Walks back from the source to the start node, so the list begins with the
+                path = new List<NodeBehaviour>();
+                // Walks back from the source to the start node, so the path begins with the
                 // source. GetCachedPath relies on element 0 being that source.
                 for (NodeBehaviour currNode = findedEnergyStructure; previous.ContainsKey(currNode); currNode = previous[currNode])
                 {
-                    list.Add(currNode);
+                    path.Add(currNode);
                 }
-                list.Add(startNode);
+                path.Add(startNode);
 
-                PutCachedPath(startNode, list);
+                PutCachedPath(startNode, path);
             }
         }
 
-        return list;
+        return path;
     }
 
     private static Dictionary<NodeBehaviour, List<NodeBehaviour>> cachedPaths;

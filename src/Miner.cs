@@ -73,7 +73,7 @@ public class Miner : NodeBehaviour
 
 	System.Collections.IEnumerator MineRoutine()
 	{
-        ResourceObject lasrResSrc = null;
+        ResourceObject lastResource = null;
         ResourceLinker lastLink = null;
         while(true)
 		{
@@ -82,22 +82,22 @@ public class Miner : NodeBehaviour
             if (EnergyBalance >= 0 && !CurrentProcess.IsBusy)
             {
                 // A new resource is picked only when the current one is missing or empty.
-                if (lasrResSrc == null || lasrResSrc.IsEmpty())
+                if (lastResource == null || lastResource.IsEmpty())
 				{                    
                     for (int i = 0; i < ResourceLinks.Count; i++)
                     {
                         if (ResourceLinks[i].SecondNode.resourceObject.IsEmpty())
                         {
-                            lasrResSrc = null;
+                            lastResource = null;
                             continue;
                         }
                         lastLink = ResourceLinks[i];
-                        lasrResSrc = lastLink.SecondNode.resourceObject;
+                        lastResource = lastLink.SecondNode.resourceObject;
                         break;
                     }
                     // The coroutine ends when every linked resource is empty. It starts again only
                     // from OnFinishBuildingProcess, so a miner that ran out stays idle afterward.
-                    if (lasrResSrc == null)
+                    if (lastResource == null)
                     {
                         IsMining = false;
                         yield break;
@@ -112,8 +112,8 @@ public class Miner : NodeBehaviour
 				// even.
 				int mined = Mathf.RoundToInt(mineralsPerCycle);
 				// The amount actually added is what the resource returns from TryToGetResource.
-				mined = lasrResSrc.TryToGetResource(mined);
-				Game.Instance.resources.Add(lasrResSrc.resourceType, mined);
+				mined = lastResource.TryToGetResource(mined);
+				Game.Instance.resources.Add(lastResource.resourceType, mined);
                 lastLink.PlayMineAnimation();
 				delay.Update(mineralsProductionCooldown / localTimeScale);
 				yield return delay;
