@@ -46,6 +46,6 @@ public class CompositeObjective : ObjectiveBase
 
 	public override string FormatProgress()
 	{
-		return string.Format(PROGRESS_FORMAT, (int)completedObjectivesCount, (int)objectives.Length);
+		return string.Format(PROGRESS_FORMAT, completedObjectivesCount, objectives.Length);
 	}
 }

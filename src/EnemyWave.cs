@@ -55,7 +55,7 @@ public class EnemyWave : MonoBehaviour
         {
             var data = enemiesData[i];
             yield return new WaitForGameSeconds(data.delay);
-            for (int j = 0; j < (int)data.count; j++)
+            for (int j = 0; j < data.count; j++)
             {
                 var newEnemyShip = data.spawnPoint.Spawn(data.enemyShip, data.target);
                 newEnemyShip.onDestroy += OnEnemyDestroyed;

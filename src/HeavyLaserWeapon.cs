@@ -11,7 +11,7 @@ public class HeavyLaserWeapon : Weapon
     {
         // Cooldown divides by the shooter's local time scale: at scale 0.5 a cooldown of 2 becomes
         // 4 seconds.
-        if (GameTime.Time - lastShotTime >= coolDownTimer / (float)shellShooter.localTimeScale) {
+        if (GameTime.Time - lastShotTime >= coolDownTimer / shellShooter.localTimeScale) {
             lastShotTime = GameTime.Time;
             UseWeapon(shellShooter, shootTarget);
             return true;

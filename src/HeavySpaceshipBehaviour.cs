@@ -8,7 +8,7 @@ public class HeavySpaceshipBehaviour : EnemyAttackSpaceshipBehaviour
 
 	protected override void MoveCycle(Vector2 targetPosition)
 	{
-		Vector2 ownToTargetDir = (targetPosition - (Vector2)transform.position);
+		Vector2 ownToTargetDir = targetPosition - (Vector2)transform.position;
         float time = GameTime.DeltaTime * localTimeScale;
 
         // Outside the threshold the ship speeds up toward the 0..1 factor; inside it, the ship

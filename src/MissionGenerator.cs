@@ -21,7 +21,7 @@ public class MissionGenerator : MonoBehaviour
         {
             if (m_seed == 0)
             {
-                m_seed = (DateTime.Date + randomSeed);
+                m_seed = DateTime.Date + randomSeed;
             }
             return m_seed;
         }

@@ -80,7 +80,7 @@ public class MissionStats : MonoSingletone<MissionStats>
     private void OnNodeRemoved(NodeBehaviour node)
     {
         var fullPrice = ObjectsData.Instance.GetObjectFullPrice(node.ObjectType, node.Level);
-        var lossPercent = 1.0f - node.Health / (float)node.MaxHealth;
+        var lossPercent = 1.0f - node.Health / node.MaxHealth;
 
         NodesResourceLoss += Mathf.RoundToInt(lossPercent * fullPrice);
 

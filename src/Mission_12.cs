@@ -56,14 +56,14 @@ public class Mission_12 : MissionBase
     /// </summary>
     void CheckTargteHP(SpaceObjectBehaviour obj)
     {
-        float val = targetShip.Health / (float)targetShip.MaxHealth;
-        if (wave == 0 && val < 0.95f)
+        float healthRatio = targetShip.Health / targetShip.MaxHealth;
+        if (wave == 0 && healthRatio < 0.95f)
         {
             wave++;
             targetShip.StartMoving();
             StartCoroutine(DelayedAttack());
         }
-        else if (wave == 1 && val < 0.3f)
+        else if (wave == 1 && healthRatio < 0.3f)
         {
             wave++;
             topLeft.SpawnForTime(20, 30f, laserShip);

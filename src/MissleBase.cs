@@ -73,7 +73,7 @@ public abstract class MissleBase : ShellBehaviour
                 }
             }
 
-            float scaledDeltaTime = (float)missleObject.localTimeScale * GameTime.DeltaTime;
+            float scaledDeltaTime = missleObject.localTimeScale * GameTime.DeltaTime;
             transform.position += transform.up * speed * scaledDeltaTime;
             Quaternion targetRotation = Quaternion.LookRotation(Vector3.forward, targetDir);
             transform.rotation = Quaternion.RotateTowards(transform.rotation, targetRotation,
