@@ -28,7 +28,7 @@ public class AllyAttackSpaceshipBehaviour : AttackSpaceshipBehaviour
     /// </summary>
     protected override SpaceObjectBehaviour FindTarget()
     {
-        float minDistnace = float.MaxValue;
+        float minDistance = float.MaxValue;
         const float defenseAdditionalRange = 25f;
         // With a defense target, the squared search radius is twice max(25, attackSqrDistance).
         // Example: attackSqrDistance 100 gives 200.
@@ -48,9 +48,9 @@ public class AllyAttackSpaceshipBehaviour : AttackSpaceshipBehaviour
             if (MonoSingletone<Game>.Instance.map.EnemiesObjects[i] is BaseSpaceshipBehaviour)
             {
                 float distance = centerTarget.SqrDistance(MonoSingletone<Game>.Instance.map.EnemiesObjects[i].transform.position) + Random.Range(0f, targerRandomSqrDistance);
-                if (distance < minDistnace && distance <= defenseSqrDistance)
+                if (distance < minDistance && distance <= defenseSqrDistance)
                 {
-                    minDistnace = distance;
+                    minDistance = distance;
                     target = MonoSingletone<Game>.Instance.map.EnemiesObjects[i];
                 }
             }

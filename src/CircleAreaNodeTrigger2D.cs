@@ -22,8 +22,8 @@ public class CircleAreaNodeTrigger2D : CircleArea2D
         if (oneOff && isUsed)
             return;
 
-        var area = overlapedArea.GetComponent<NodeBehaviour>();
-        if (area != null && area.IsBuilded())
+        var node = overlapedArea.GetComponent<NodeBehaviour>();
+        if (node != null && node.IsBuilded())
         {
             base.OnAreaEnter(overlapedArea);
             onEnter?.Invoke();

@@ -30,7 +30,7 @@ public class EnemyAttackSpaceshipBehaviour : AttackSpaceshipBehaviour
     /// </summary>
     protected override SpaceObjectBehaviour FindTarget()
     {
-        float minDistnace = float.MaxValue;
+        float minDistance = float.MaxValue;
         const float defenseAdditionalRange = 25f;
         float defenseSqrDistance = defenseTarget == null ? float.MaxValue : Mathf.Max(defenseAdditionalRange, attackSqrDistance) * 2f;
         SpaceObjectBehaviour target = null;
@@ -44,9 +44,9 @@ public class EnemyAttackSpaceshipBehaviour : AttackSpaceshipBehaviour
         for (int i = 0; i < MonoSingletone<Game>.Instance.map.AlliesObjects.Count; i++)
         {
             float distance = centerTarget.SqrDistance(MonoSingletone<Game>.Instance.map.AlliesObjects[i].transform.position) + Random.Range(0f, targerRandomSqrDistance) + SqrDistanceFineToTarget(MonoSingletone<Game>.Instance.map.AlliesObjects[i]);
-            if (distance < minDistnace && distance <= defenseSqrDistance)
+            if (distance < minDistance && distance <= defenseSqrDistance)
             {
-                minDistnace = distance;
+                minDistance = distance;
                 target = MonoSingletone<Game>.Instance.map.AlliesObjects[i];
             }
         }

@@ -41,21 +41,21 @@ public class EnemyMothership : HeavySpaceshipBehaviour
 
         if (CurrentAIState == SpaceshipAIState.ATTACK && attackTarget != null && this.SqrDistance(attackTarget) <= spawnSqrDistance)
         {
-            SpawSwarm();
+            SpawnSwarm();
         }
     }
 
-    private void SpawSwarm()
+    private void SpawnSwarm()
     {
         // Only one routine runs. The handle stays set after it ends, so no new swarm starts until
         // the ship is re-enabled.
         if (swarmingRoutine == null)
         {
-            swarmingRoutine = StartCoroutine(SpawSwarmRoutine());
+            swarmingRoutine = StartCoroutine(SpawnSwarmRoutine());
         }
     }
 
-    private IEnumerator SpawSwarmRoutine()
+    private IEnumerator SpawnSwarmRoutine()
     {
         while (spawnedCount < spawnCount)
         {

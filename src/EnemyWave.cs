@@ -16,7 +16,7 @@ public class EnemyWave : MonoBehaviour
     private bool isSpawning;
     private int aliveEnemiesCount;
     private int enemiesShown;
-    private List<BaseBehaviour> spawnedButNotvisible;
+    private List<BaseBehaviour> spawnedButNotVisible;
 
     public event Action onWaveEnd;
 
@@ -46,7 +46,7 @@ public class EnemyWave : MonoBehaviour
     {
         isSpawning = true;
         aliveEnemiesCount = 0;
-        spawnedButNotvisible = new List<BaseBehaviour>();
+        spawnedButNotVisible = new List<BaseBehaviour>();
         yield return new WaitForGameSeconds(1);
         Game.Instance.events.onWaveStart.Publish();
         ShowWaveSignals();
@@ -60,7 +60,7 @@ public class EnemyWave : MonoBehaviour
                 var newEnemyShip = data.spawnPoint.Spawn(data.enemyShip, data.target);
                 newEnemyShip.onDestroy += OnEnemyDestroyed;
                 aliveEnemiesCount++;
-                spawnedButNotvisible.Add(newEnemyShip);
+                spawnedButNotVisible.Add(newEnemyShip);
                 if (data.spawnDelta > 0)
                     yield return new WaitForGameSeconds(data.spawnDelta);
             }
@@ -102,12 +102,12 @@ public class EnemyWave : MonoBehaviour
 
 	private void Check(BaseBehaviour obj)
     {
-        if(spawnedButNotvisible != null && spawnedButNotvisible.Contains(obj))
+        if(spawnedButNotVisible != null && spawnedButNotVisible.Contains(obj))
         {
-            spawnedButNotvisible.Remove(obj);
+            spawnedButNotVisible.Remove(obj);
             // The signals are hidden only when spawning has finished and every spawned ship has
             // shown up on the minimap.
-            if(!isSpawning && spawnedButNotvisible.Count == 0)
+            if(!isSpawning && spawnedButNotVisible.Count == 0)
             {
                 HideWaveSignals();
             }

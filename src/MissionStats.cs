@@ -192,7 +192,7 @@ public class MissionStats : MonoSingletone<MissionStats>
         {
             // Example: DayCode 12 and 345 s give 1,200,345. The time part must stay below 100000 s
             // to keep clear of the day prefix.
-            score = GetDialyScorePrefix() + Mathf.RoundToInt(GameTime.Time);
+            score = GetDailyScorePrefix() + Mathf.RoundToInt(GameTime.Time);
             score = Mathf.Clamp(score, 0, int.MaxValue);
             Debug.Log("Dialy score = " + score);
         }
@@ -200,7 +200,7 @@ public class MissionStats : MonoSingletone<MissionStats>
         return score;
     }
 
-    private int GetDialyScorePrefix()
+    private int GetDailyScorePrefix()
     {
         return DateTime.DayCode * SCORE_OFFSET_MULT;
     }

@@ -33,7 +33,7 @@ public class MissionTest : MissionBase
         resObjective = GetObjective<ResourceObjective>();
         if(resObjective != null)
         {
-            resObjective.onResourceProgressChanged += OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged += OnResourceProgressChanged;
         }
     }
 
@@ -43,7 +43,7 @@ public class MissionTest : MissionBase
 
         if (resObjective != null)
         {
-            resObjective.onResourceProgressChanged -= OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged -= OnResourceProgressChanged;
         }
     }
 
@@ -83,7 +83,7 @@ public class MissionTest : MissionBase
     /// Only the branch for the current wave can run, so each call advances at most one wave.
     /// Example: a jump from 0 to 5000 gives only wave 0; later calls give the rest.
     /// </summary>
-    private void OnResourceProgressChaged(int resource)
+    private void OnResourceProgressChanged(int resource)
     {
         if(resource > 4800 && wave == 7)
         {

@@ -20,7 +20,7 @@ public class Mission_12 : MissionBase
     public EnemyAttackSpaceshipBehaviour missileShip;
 
     /// <summary>
-    /// Stage counter for CheckTargteHP: 0 = not yet hit, 1 = moving, 2 = final wave sent. Each
+    /// Stage counter for CheckTargetHP: 0 = not yet hit, 1 = moving, 2 = final wave sent. Each
     /// stage fires once.
     /// </summary>
     uint wave;
@@ -29,7 +29,7 @@ public class Mission_12 : MissionBase
     {
         base.Init();
         wave = 0;
-        targetShip.onHealthChanged += CheckTargteHP;
+        targetShip.onHealthChanged += CheckTargetHP;
     }
 
     public override void Dispose()
@@ -37,7 +37,7 @@ public class Mission_12 : MissionBase
         base.Dispose();
         if (targetShip != null)
         {
-            targetShip.onHealthChanged -= CheckTargteHP;
+            targetShip.onHealthChanged -= CheckTargetHP;
         }
     }
 
@@ -54,7 +54,7 @@ public class Mission_12 : MissionBase
     /// Health ratio example: 90 of 100 is 0.9, below 0.95, so the first hit of more than 5% starts
     /// stage 1. A heavy hit only advances one stage per call.
     /// </summary>
-    void CheckTargteHP(SpaceObjectBehaviour obj)
+    void CheckTargetHP(SpaceObjectBehaviour obj)
     {
         float healthRatio = targetShip.Health / targetShip.MaxHealth;
         if (wave == 0 && healthRatio < 0.95f)

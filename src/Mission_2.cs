@@ -31,7 +31,7 @@ public class Mission_2 : MissionBase
         buildObjective = this.GetObjective<BuildObjective>();
         if (resObjective != null)
         {
-            resObjective.onResourceProgressChanged += OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged += OnResourceProgressChanged;
         }
         // Every node added to the map is checked so new weapons can be tracked.
         Game.Instance.map.onNodeBehaviourAdded += OnNodeAdded;
@@ -42,7 +42,7 @@ public class Mission_2 : MissionBase
         base.Dispose();
         if (resObjective != null)
         {
-            resObjective.onResourceProgressChanged -= OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged -= OnResourceProgressChanged;
         }
         // Game.Instance may already be gone during shutdown, so the map is only touched if it
         // exists.
@@ -66,7 +66,7 @@ public class Mission_2 : MissionBase
     /// One laser ship is spawned once past 700; past 950 the end dialog starts unless finished. The
     /// first check that passes takes the call.
     /// </summary>
-    void OnResourceProgressChaged(int resource)
+    void OnResourceProgressChanged(int resource)
     {
         if (resource > 700 && !enemiesSpawned)
         {

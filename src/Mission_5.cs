@@ -36,7 +36,7 @@ public class Mission_5 : MissionBase
 
         if (resObjective != null)
         {
-            resObjective.onResourceProgressChanged += OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged += OnResourceProgressChanged;
         }
     }
 
@@ -46,7 +46,7 @@ public class Mission_5 : MissionBase
 
         if (resObjective != null)
         {
-            resObjective.onResourceProgressChanged -= OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged -= OnResourceProgressChanged;
         }
     }
 
@@ -89,7 +89,7 @@ public class Mission_5 : MissionBase
     /// index, so at most one wave fires per progress event even when resource jumps past several
     /// thresholds at once.
     /// </summary>
-    private void OnResourceProgressChaged(int resource)
+    private void OnResourceProgressChanged(int resource)
     {
 
         // Wave 5 advances only on the hard setting with exactly 4 built, so on other settings wave
@@ -141,12 +141,12 @@ public class Mission_5 : MissionBase
     /// Each circle waits spawnDelta before each of eight spawn slots, then circleDelta, so one
     /// circle takes 8 * spawnDelta + circleDelta game seconds.
     /// </summary>
-    private IEnumerator DeathCircleRoutine(int spawnCount, float spawnDelta, BaseSpaceshipBehaviour shipPreafb, int circles, float circleDelta)
+    private IEnumerator DeathCircleRoutine(int spawnCount, float spawnDelta, BaseSpaceshipBehaviour shipPrefab, int circles, float circleDelta)
     {
         for (int i = 0; i < circles; i++)
         {
             yield return new WaitForGameSeconds(spawnDelta);
-            top.Spawn(spawnCount, shipPreafb);
+            top.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
             // topRight, bottom and left spawn only when Difficulty.Bool yields true for the
@@ -154,32 +154,32 @@ public class Mission_5 : MissionBase
             // same.
             if (Difficulty.Bool(false, false, true))
             {
-                topRight.Spawn(spawnCount, shipPreafb);
+                topRight.Spawn(spawnCount, shipPrefab);
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            right.Spawn(spawnCount, shipPreafb);
+            right.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            bottonRight.Spawn(spawnCount, shipPreafb);
+            bottonRight.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
             if (Difficulty.Bool(false, false, true))
             {
-                bottom.Spawn(spawnCount, shipPreafb);
+                bottom.Spawn(spawnCount, shipPrefab);
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            bottomLeft.Spawn(spawnCount, shipPreafb);
+            bottomLeft.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
             if (Difficulty.Bool(false, false, true))
             {
-                left.Spawn(spawnCount, shipPreafb);
+                left.Spawn(spawnCount, shipPrefab);
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            topLeft.Spawn(spawnCount, shipPreafb);
+            topLeft.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(circleDelta);
         }

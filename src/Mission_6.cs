@@ -75,42 +75,42 @@ public class Mission_6 : MissionBase
         warpSpawn.Spawn(Difficulty.Int(3, 3, 5), heavyLaserShip);
     }
 
-    private IEnumerator DeathCircleRoutine(int spawnCount, float spawnDelta, BaseSpaceshipBehaviour shipPreafb, int circles, float circleDelta)
+    private IEnumerator DeathCircleRoutine(int spawnCount, float spawnDelta, BaseSpaceshipBehaviour shipPrefab, int circles, float circleDelta)
     {
         for (int i = 0; i < circles; i++)
         {
             yield return new WaitForGameSeconds(spawnDelta);
             if (Difficulty.Bool(false, false, true))
             {
-                top.Spawn(spawnCount, shipPreafb);
+                top.Spawn(spawnCount, shipPrefab);
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            topRight.Spawn(spawnCount, shipPreafb);
+            topRight.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            right.Spawn(spawnCount, shipPreafb);
+            right.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
             if (Difficulty.Bool(false, false, true))
             {
-                bottonRight.Spawn(spawnCount, shipPreafb);
+                bottonRight.Spawn(spawnCount, shipPrefab);
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            bottom.Spawn(spawnCount, shipPreafb);
+            bottom.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            bottomLeft.Spawn(spawnCount, shipPreafb);
+            bottomLeft.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
             if (Difficulty.Bool(false, false, true))
             {
-                left.Spawn(spawnCount, shipPreafb);
+                left.Spawn(spawnCount, shipPrefab);
             }
 
             yield return new WaitForGameSeconds(spawnDelta);
-            topLeft.Spawn(spawnCount, shipPreafb);
+            topLeft.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(circleDelta);
         }

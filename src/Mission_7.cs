@@ -42,7 +42,7 @@ public class Mission_7 : MissionBase {
         resObjective = GetObjective<ResourceObjective>();
 
         if(resObjective != null) {
-            resObjective.onResourceProgressChanged += OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged += OnResourceProgressChanged;
         }
     }
 
@@ -58,7 +58,7 @@ public class Mission_7 : MissionBase {
         triggerBottomRight.onEnter.RemoveAllListeners();
 
         if(resObjective != null) {
-            resObjective.onResourceProgressChanged -= OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged -= OnResourceProgressChanged;
         }
     }
 
@@ -102,7 +102,7 @@ public class Mission_7 : MissionBase {
         StartCoroutine(SpawnRoutine(spawnBottomLeft, missleShip, 1, 0, 60));
     }
 
-    private void OnResourceProgressChaged(int resource) {
+    private void OnResourceProgressChanged(int resource) {
         // wave goes from 0 to 1 only once, so this reinforcement fires a single time per mission
         // instance.
         if(resource > 4800 && wave == 0) {

@@ -31,7 +31,7 @@ public class Mission_8_1 : MissionBase
 
         if (resObjective != null)
         {
-            resObjective.onResourceProgressChanged += OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged += OnResourceProgressChanged;
         }
     }
 
@@ -41,7 +41,7 @@ public class Mission_8_1 : MissionBase
 
         if (resObjective != null)
         {
-            resObjective.onResourceProgressChanged -= OnResourceProgressChaged;
+            resObjective.onResourceProgressChanged -= OnResourceProgressChanged;
         }
     }
 
@@ -71,7 +71,7 @@ public class Mission_8_1 : MissionBase
     /// Checked highest first; each branch needs its own wave value, so one progress event advances
     /// at most one wave.
     /// </summary>
-    private void OnResourceProgressChaged(int resource)
+    private void OnResourceProgressChanged(int resource)
     {
         if (resource > 4500 && wave == 3)
         {
@@ -115,33 +115,33 @@ public class Mission_8_1 : MissionBase
         }
     }
 
-    private IEnumerator DeathCircleRoutine(int spawnCount, float spawnDelta, BaseSpaceshipBehaviour shipPreafb, int circles, float circleDelta)
+    private IEnumerator DeathCircleRoutine(int spawnCount, float spawnDelta, BaseSpaceshipBehaviour shipPrefab, int circles, float circleDelta)
     {
         for (int i = 0; i < circles; i++)
         {
             yield return new WaitForGameSeconds(spawnDelta);
-            top.Spawn(spawnCount, shipPreafb);
+            top.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            topRight.Spawn(spawnCount, shipPreafb);
+            topRight.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            right.Spawn(spawnCount, shipPreafb);
+            right.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            bottonRight.Spawn(spawnCount, shipPreafb);
+            bottonRight.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            bottom.Spawn(spawnCount, shipPreafb);
+            bottom.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            bottomLeft.Spawn(spawnCount, shipPreafb);
+            bottomLeft.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            left.Spawn(spawnCount, shipPreafb);
+            left.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(spawnDelta);
-            topLeft.Spawn(spawnCount, shipPreafb);
+            topLeft.Spawn(spawnCount, shipPrefab);
 
             yield return new WaitForGameSeconds(circleDelta);
         }

@@ -45,7 +45,7 @@ public abstract class MissleBase : ShellBehaviour
         // local time scale.
         float detonationTimer = detonationTime;
         float speed = startSpeed;
-        float targedDistance = float.MaxValue;
+        float targetDistance = float.MaxValue;
         Vector2 targetDir = Vector2.zero;
 
         if (rotateToTarget) {
@@ -57,7 +57,7 @@ public abstract class MissleBase : ShellBehaviour
         }
 
         // Ends when the timer runs out or the target is within detonationDistance.
-        while (detonationTimer > 0 && targedDistance > detonationDistance) {
+        while (detonationTimer > 0 && targetDistance > detonationDistance) {
             // A missing or destroyed target triggers retargeting each frame until one is found;
             // meanwhile the missile keeps its last heading.
             if (Target?.IsDestroyed ?? true) {
@@ -65,11 +65,11 @@ public abstract class MissleBase : ShellBehaviour
             }
             else {
                 targetDir = Target.Area.Center - (Vector2)transform.position;
-                targedDistance = Target.Area.Distance(transform.position);
+                targetDistance = Target.Area.Distance(transform.position);
                 if (detonateIfNegativeDirection) {
                     // Scaling by the sign of the dot product makes distance negative once the
                     // target is behind, ending the loop at once.
-                    targedDistance *= Mathf.Sign(Vector2.Dot(transform.up, targetDir));
+                    targetDistance *= Mathf.Sign(Vector2.Dot(transform.up, targetDir));
                 }
             }
 

@@ -10,10 +10,10 @@ public class MissleLouncher : WeaponStructure
     protected override void OnFinishUpgradingProcess()
     {
         base.OnFinishUpgradingProcess();
-        WeaponStructure wS = CurrentLevelData.objectPrefab as WeaponStructure;
-        MissileWeapon mis = weapon as MissileWeapon;
-        MissileWeapon mis2 = wS.weapon as MissileWeapon;
+        WeaponStructure prefab = CurrentLevelData.objectPrefab as WeaponStructure;
+        MissileWeapon missileWeapon = weapon as MissileWeapon;
+        MissileWeapon prefabMissileWeapon = prefab.weapon as MissileWeapon;
         // Upgrading copies only the detonation timer of the new level's missile weapon.
-        mis.detonationTimer = mis2.detonationTimer;
+        missileWeapon.detonationTimer = prefabMissileWeapon.detonationTimer;
     }
 }

@@ -18,17 +18,17 @@ public class ShellEmpMissleAntiShip : ShellMissleAntiShip
                 if (distance <= damgeRadius) {
                     // The same curve scales both damage and slowdown length, so ships at the edge
                     // are slowed less.
-                    float sqrDistanceModifier = damageFunction.Evaluate(distance / damgeRadius);
-                    MonoSingletone<Game>.Instance.map.EnemiesObjects[i].ApplyDamage(damagePower * sqrDistanceModifier,
+                    float distanceModifier = damageFunction.Evaluate(distance / damgeRadius);
+                    MonoSingletone<Game>.Instance.map.EnemiesObjects[i].ApplyDamage(damagePower * distanceModifier,
                         Shooter);
-                    MonoSingletone<Game>.Instance.map.EnemiesObjects[i].StartCoroutine(EffectRotine(MonoSingletone<Game>.Instance.map.EnemiesObjects[i],
-                        effectDuration * sqrDistanceModifier));
+                    MonoSingletone<Game>.Instance.map.EnemiesObjects[i].StartCoroutine(EffectRoutine(MonoSingletone<Game>.Instance.map.EnemiesObjects[i],
+                        effectDuration * distanceModifier));
                 }
             }
         }
     }
 
-    private IEnumerator EffectRotine(SpaceObjectBehaviour target, float duration)
+    private IEnumerator EffectRoutine(SpaceObjectBehaviour target, float duration)
     {
         float progress = 1;
         // Each frame the old factor is removed and a new one added, ramping the ship's time scale

@@ -16,8 +16,8 @@ public class ShellRailgun : ShellBehaviour
 
         laserLine.SetPosition(0, transform.position);
         // Spread matches the target's area size, or a small fixed amount without an area.
-        var d = Target.Area == null ? DEVIATION : Target.Area.Size;
-        var random = Random.Range(-d, d);
+        var spread = Target.Area == null ? DEVIATION : Target.Area.Size;
+        var random = Random.Range(-spread, spread);
         // One random value is added to both axes, so misses always fall along a diagonal.
         var deviation = new Vector2(random + Target.transform.position.x, random + Target.transform.position.y);
         laserLine.SetPosition(1, deviation);

@@ -36,16 +36,16 @@ public class WarpSpawnPoint : SpawnPoint
         return baseShip;
 	}
 
-    System.Collections.IEnumerator WarpSpawnAnimationRoutine(BaseSpaceshipBehaviour s)
+    System.Collections.IEnumerator WarpSpawnAnimationRoutine(BaseSpaceshipBehaviour spawnedShip)
 	{
         // Each spawned ship gets its own pooled container, which is returned to the pool in
         // EndWarp.
         WarpContainer warp = PoolManager.GetFromPool<WarpContainer>(warpContainerPrefab, Game.Instance.map);
         float progress = 0;
-        warp.StartWarp(s);
+        warp.StartWarp(spawnedShip);
         sound.Play();
 
-        Vector3 initPos = s.transform.position;
+        Vector3 initPos = spawnedShip.transform.position;
 		Vector3 endPos = initPos + transform.up * FLY_LENGTH;
 
         while(progress <= 1)
