@@ -52,8 +52,7 @@ public class AllyHealthBarsManger : BarsManger<SpaceObjectBehaviour>
 
     private void UpdateBar(SpaceObjectBehaviour spaceObject)
     {
-        // Cast to float avoids integer division, which would give 0 for any partial health.
-        UpdateBar(spaceObject, spaceObject.Health / (float)spaceObject.MaxHealth);
+        UpdateBar(spaceObject, spaceObject.Health / spaceObject.MaxHealth);
     }
 
     protected override AbstractObjectBar CreateBar(SpaceObjectBehaviour spaceObj)

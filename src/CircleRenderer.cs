@@ -28,7 +28,7 @@ public class CircleRenderer : MonoBehaviour
     private void Redraw()
     {
         // Example: 10 verts gives 36 degree steps; the last point matches the first.
-        float angle = (2 * Mathf.PI) / vertsCount;
+        float angle = 2 * Mathf.PI / vertsCount;
         lineRenderer.positionCount = vertsCount + 1;
 
         for (int i = 0; i <= vertsCount; i++)

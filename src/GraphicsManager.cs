@@ -38,7 +38,7 @@ public class GraphicsManager : MonoSingletone<GraphicsManager>, ISavable
             {
                 // Always 1 or more, whatever the orientation. For example, 1920x1080 gives about
                 // 1.78.
-                m_screenRatio = Mathf.Max((float)Screen.width / (float)Screen.height, (float)Screen.height / (float)Screen.width);
+                m_screenRatio = Mathf.Max((float)Screen.width / Screen.height, (float)Screen.height / Screen.width);
             }
             return m_screenRatio;
         }

@@ -29,15 +29,15 @@ public static class NodeCirclesFactory
                 objectBehaviours.Add(torus2D);
 
                 if (isActive)
-                    objectBehaviours.Add(Circle.CreateCircle<LinkCircle>(4f, node.transform.position));
+                    objectBehaviours.Add(Circle.CreateCircle<LinkCircle>(NodeBehaviour.NODES_CONNECTION_DISTANCE, node.transform.position));
             }
             else
             {
                 if (isActive)
                 {
-                    objectBehaviours.Add(Circle.CreateCircle<LinkCircle>(4f, node.transform.position));
-                    // Miners also show a resource range of radius 2.
-                    if (miner != null) objectBehaviours.Add(Circle.CreateCircle<ResourceCircle>(2f, node.transform.position));
+                    objectBehaviours.Add(Circle.CreateCircle<LinkCircle>(NodeBehaviour.NODES_CONNECTION_DISTANCE, node.transform.position));
+                    // Miners also show their resource range.
+                    if (miner != null) objectBehaviours.Add(Circle.CreateCircle<ResourceCircle>(Miner.RESOURCE_CONNECTION_DISTANCE, node.transform.position));
                 }
             }
         }

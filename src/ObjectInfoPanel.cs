@@ -198,16 +198,14 @@ public class ObjectInfoPanel : UIPanel
 						break;
 
 					case SpaceObjectType.ENERGY_RELAY:
-						var relay = node as EnergyRelay;
-
 						nHealth = node.MaxHealth;
 						nextNHealth = nHealth;
 
 						if (objectLevelData != null)
 						{
-							var nextStation = objectLevelData.objectPrefab as EnergyRelay;
+							var nextRelay = objectLevelData.objectPrefab as EnergyRelay;
 
-							nextNHealth = nextStation.MaxHealth;
+							nextNHealth = nextRelay.MaxHealth;
 						}
 
 						infoText.SetFormatArgs(nHealth, NextLvlFormat(nHealth, nextNHealth, NEXT_LVL_FORMAT));
@@ -219,7 +217,7 @@ public class ObjectInfoPanel : UIPanel
 
 						charge = nCharge = eStore.accumulatePerCycle;
 						cooldown = nCooldown = eStore.cooldown;
-						nHealth = (float)node.MaxHealth;
+						nHealth = node.MaxHealth;
 						var nextHealth = nHealth;
 						cap = eStore.Capacity;
 						nCap = cap;
@@ -228,12 +226,12 @@ public class ObjectInfoPanel : UIPanel
 
 						if (objectLevelData != null)
 						{
-							var nextStation = objectLevelData.objectPrefab as EnergyStore;
+							var nextStore = objectLevelData.objectPrefab as EnergyStore;
 
-							nextHealth = (float)nextStation.MaxHealth;
-							nCap = nextStation.Capacity;
-							nCharge = nextStation.accumulatePerCycle;
-							nCooldown = nextStation.cooldown;
+							nextHealth = nextStore.MaxHealth;
+							nCap = nextStore.Capacity;
+							nCharge = nextStore.accumulatePerCycle;
+							nCooldown = nextStore.cooldown;
 						}
 
 						infoText.SetFormatArgs(charge, NextLvlFormat(charge, nCharge, NEXT_LVL_FORMAT), cooldown, NextLvlFormat(cooldown, nCooldown, NEXT_LVL_FORMAT),
@@ -250,7 +248,7 @@ public class ObjectInfoPanel : UIPanel
 						cooldown = nCooldown = miner.mineralsProductionCooldown;
 						var nMines = charge;
 						var nEnergy = energy;
-						nHealth = (float)node.MaxHealth;
+						nHealth = node.MaxHealth;
 						nextNHealth = nHealth;
 
 						if (objectLevelData != null)
@@ -259,7 +257,7 @@ public class ObjectInfoPanel : UIPanel
 
 							nMines = nextMiner.mineralsPerCycle;
 							nCooldown = nextMiner.mineralsProductionCooldown;
-							nextNHealth = (float)nextMiner.MaxHealth;
+							nextNHealth = nextMiner.MaxHealth;
 							nEnergy = -nextMiner.energyPerCycle;
 						}
 
@@ -279,7 +277,7 @@ public class ObjectInfoPanel : UIPanel
 						var nDist = dst;
 						nEnergy = energy;
 						cooldown = nCooldown = weapon.weapon.coolDownTimer;
-						nHealth = (float)node.MaxHealth;
+						nHealth = node.MaxHealth;
 						nextNHealth = nHealth;
 
 						if (objectLevelData != null)
@@ -288,7 +286,7 @@ public class ObjectInfoPanel : UIPanel
 
 							nDmg = nextWeapon.weapon.DamagePower;
 							nDist = nextWeapon.MaxShotDistance;
-							nextNHealth = (float)nextWeapon.MaxHealth;
+							nextNHealth = nextWeapon.MaxHealth;
 							nCooldown = nextWeapon.weapon.coolDownTimer;
 							nEnergy = -nextWeapon.energyPerShot;
 						}
@@ -331,10 +329,10 @@ public class ObjectInfoPanel : UIPanel
 				var baseSpaceship = infoObject as AttackSpaceshipBehaviour;
 				if (baseSpaceship != null && baseSpaceship.weapon != null)
 				{
-					var kamikazeWeoapon = baseSpaceship.weapon as KamikazeBombWeapon;
-					if (kamikazeWeoapon != null)
+					var kamikazeWeapon = baseSpaceship.weapon as KamikazeBombWeapon;
+					if (kamikazeWeapon != null)
 					{
-						infoText.SetFormatArgs(kamikazeWeoapon.DamagePower);
+						infoText.SetFormatArgs(kamikazeWeapon.DamagePower);
 					}
 					else
 					{

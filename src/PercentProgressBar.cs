@@ -13,7 +13,7 @@ public class PercentProgressBar : UIProgressBar
 		base.SetProgress(progress);
 
 		// The percentage is floored, e.g. progress 49.9 of 100 shows "49 %".
-		percentText.text = string.Format(TEXT_FORMAT, Mathf.FloorToInt((100 * progress) / (float)maxValue).ToString());
+		percentText.text = string.Format(TEXT_FORMAT, Mathf.FloorToInt(100 * progress / maxValue).ToString());
 	}
 
 	public override void Show()
