@@ -10,16 +10,16 @@ public abstract class BarsManger<T> : MonoBehaviour where T : SpaceObjectBehavio
 
     protected void UpdateBar(SpaceObjectBehaviour spaceObj, float normValue)
     {
-        T mineral = spaceObj as T;
+        T barOwner = spaceObj as T;
 
-        if (!barsMap.ContainsKey(mineral))
+        if (!barsMap.ContainsKey(barOwner))
         {
             // A new bar is created only for values in [0, 1); full health never gets one.
             if (normValue >= 1.0f || normValue < 0.0f)
                 return;
 
-            AbstractObjectBar barObj = CreateBar(mineral);
-            barsMap.Add(mineral, barObj);
+            AbstractObjectBar barObj = CreateBar(barOwner);
+            barsMap.Add(barOwner, barObj);
         }
         else
         {
@@ -27,12 +27,12 @@ public abstract class BarsManger<T> : MonoBehaviour where T : SpaceObjectBehavio
             // bar.
             if (normValue >= 1.0f)
             {
-                RemoveObjectBar(mineral);
+                RemoveObjectBar(barOwner);
                 return;
             }
         }
 
-        barsMap[mineral].UpdateBar(normValue);
+        barsMap[barOwner].UpdateBar(normValue);
     }
 
     protected void RemoveObjectBar(T spaceObj)

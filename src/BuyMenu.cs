@@ -11,30 +11,30 @@ public class BuyMenu : UIWorldInfoPanel
     public PlayableClip cancelClip;
     public PlayableClip errClip;
 
-    private NodeBehaviour bld;
+    private NodeBehaviour node;
     public event Action onShow;
     public event Action onHide;
 
 
-    public void Apply(NodeBehaviour bld)
+    public void Apply(NodeBehaviour node)
     {
-        spaceObj = this.bld = bld;
+        spaceObj = this.node = node;
         Apply();
     }
 
-    public void Show(NodeBehaviour bld)
+    public void Show(NodeBehaviour node)
     {
-        base.Show(bld);
+        base.Show(node);
         // Set after base.Show, so the stored node is the one passed here.
-        spaceObj = this.bld = bld;
+        spaceObj = this.node = node;
     }
 
     public void Apply()
     {
         // A colliding placement is refused before any minerals are spent.
-        if (!bld.IsCollided && Game.Instance.resources.TryToSpend(ResourceType.MINERAL, bld.objectData.levels[0].mineralsRequired))
+        if (!node.IsCollided && Game.Instance.resources.TryToSpend(ResourceType.MINERAL, node.objectData.levels[0].mineralsRequired))
         {
-            bld.StartBuilding();
+            node.StartBuilding();
             WorldInputsManager.Instance.DisableObjectDraggingControls();
             Hide();
             buyClip.Play();
@@ -44,7 +44,7 @@ public class BuyMenu : UIWorldInfoPanel
         {
             errClip.Play();
             // On failure the menu stays open on the same node so the player can move it or cancel.
-            Show(bld);
+            Show(node);
         }
     }
 

@@ -20,16 +20,16 @@ public class GlowLine : MonoBehaviour
 
 	public IEnumerator GlowRoutine()
 	{
-		var a = 1f;
+		var alpha = 1f;
 
 		image.enabled = true;
 
 		// Alpha falls from 1 to below 0 in GLOW_DURATION of real time, so the glow still plays
 		// while the game is paused.
-		while (a >= 0)
+		while (alpha >= 0)
 		{
-			image.color = new Color(image.color.r, image.color.g, image.color.b, a);
-			a -= Time.unscaledDeltaTime / GLOW_DURATION;
+			image.color = new Color(image.color.r, image.color.g, image.color.b, alpha);
+			alpha -= Time.unscaledDeltaTime / GLOW_DURATION;
 
 			yield return null;
 		}

@@ -17,7 +17,7 @@ public class ProcessBarsManger : BarsManger<NodeBehaviour>
 	{
 		MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded += SubscribeProcessBar;
 		MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += RemoveObjectBar;
-		MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += UnsubscribeHealthBar;
+		MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved += UnsubscribeProcessBar;
 	}
 
 	private void OnDisable()
@@ -28,7 +28,7 @@ public class ProcessBarsManger : BarsManger<NodeBehaviour>
 		{
 			MonoSingletone<Game>.Instance.map.onNodeBehaviourAdded -= SubscribeProcessBar;
 			MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= RemoveObjectBar;
-			MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= UnsubscribeHealthBar;
+			MonoSingletone<Game>.Instance.map.onNodeBehaviourRemoved -= UnsubscribeProcessBar;
 		}
 	}
 
@@ -37,7 +37,7 @@ public class ProcessBarsManger : BarsManger<NodeBehaviour>
 		node.onProcessProgressChanged += UpdateBar;
 	}
 
-	private void UnsubscribeHealthBar(NodeBehaviour node)
+	private void UnsubscribeProcessBar(NodeBehaviour node)
 	{
 		node.onProcessProgressChanged -= UpdateBar;
 	}

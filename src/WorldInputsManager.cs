@@ -32,13 +32,13 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>
 	public float OverlapRadius { get { return BASE_OVERLAP * cameraControls.Zoom; } }
 	public bool IsObjectDraggingControls
 	{
-		get { return m_isBuildingControls; }
+		get { return m_isObjectDraggingControls; }
 		private set
 		{
 			// The event fires only on a real change, so repeated enables do not notify twice.
-			if (m_isBuildingControls != value)
+			if (m_isObjectDraggingControls != value)
 			{
-				m_isBuildingControls = value;
+				m_isObjectDraggingControls = value;
 				if (onDraggingControlsEnabled != null)
 					onDraggingControlsEnabled(value);
 			}
@@ -59,12 +59,12 @@ public class WorldInputsManager : MonoSingletone<WorldInputsManager>
 				m_dragObject.OnWorldDragBegin();
 			}
 			// Panning stays locked exactly while a drag object is set.
-			cameraControls.lockPaning = !(m_dragObject == null);
+			cameraControls.lockPaning = m_dragObject != null;
 		}
 	}
 
 	private IClickableWorldObject pointerDownObject;
-	private bool m_isBuildingControls;
+	private bool m_isObjectDraggingControls;
 
 	private Collider2D[] clickData = new Collider2D[CLICK_DEPTH];
 
