@@ -70,7 +70,6 @@ public static class Analytics
     /// </summary>
     private static void SendMissionEndData(bool success, MissionStats stats)
     {
-        var customEventWithPrefix = CUSTOM_EVENT_MISSION_END;
         var eventData = new Dictionary<string, object>();
 
         eventData.Add(MISSION_KEY, Game.Instance.missions.CurrentMissionKey);
@@ -79,7 +78,7 @@ public static class Analytics
         eventData.Add(SUCCESS_KEY, success);
         eventData.Add(STATS_KEY, stats.ToJSON());
 
-        LogEvent(customEventWithPrefix, eventData);
+        LogEvent(CUSTOM_EVENT_MISSION_END, eventData);
     }
 
     /// <summary>
@@ -87,25 +86,23 @@ public static class Analytics
     /// </summary>
     private static void SendNodeBuildedData(NodeBehaviour node)
     {
-        var customEventWithPrefix = CUSTOM_EVENT_BUILD;
         var eventData = new Dictionary<string, object>();
 
         eventData.Add(MISSION_KEY, Game.Instance.missions.CurrentMissionKey);
         eventData.Add(NODE_KEY, node.ObjectType.ToString());
 
-        LogEvent(customEventWithPrefix, eventData);
+        LogEvent(CUSTOM_EVENT_BUILD, eventData);
     }
 
     /// <summary>
     /// RESEARCH event carrying the research name.
     /// </summary>
-    private static void SendResearchData(ResearchType reserarch)
+    private static void SendResearchData(ResearchType research)
     {
-        var customEventWithPrefix = CUSTOM_EVENT_RESEARCH;
         var eventData = new Dictionary<string, object>();
 
-        eventData.Add(RESEARCH_KEY, reserarch.ToString());
+        eventData.Add(RESEARCH_KEY, research.ToString());
 
-        LogEvent(customEventWithPrefix, eventData);
+        LogEvent(CUSTOM_EVENT_RESEARCH, eventData);
     }
 }

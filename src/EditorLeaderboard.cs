@@ -7,9 +7,9 @@ public class EditorLeaderboard : ILeaderboard
 {
 	public void LoadPlayerSurvivalEntry(System.Action<LeaderboardEntryData> callback)
 	{
-        // Scores built as DayCode * 100000 + n, mixed with small plain values, so the list
+        // Scores built as DayCode * SCORE_OFFSET_MULT + n, mixed with small plain values, so the list
         // contains both forms.
-        LeaderboardEntryData entry = new LeaderboardEntryData(105, "player", DateTime.DayCode * 100000 + 1, true);
+        LeaderboardEntryData entry = new LeaderboardEntryData(105, "player", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 1, true);
         callback(entry);
 	}
 
@@ -19,15 +19,15 @@ public class EditorLeaderboard : ILeaderboard
 		{
             new LeaderboardEntryData(1, "a", 120, false),
             new LeaderboardEntryData(2, "b", 100, false),
-			new LeaderboardEntryData(3, "c", DateTime.DayCode * 100000 + 100, false),
-			new LeaderboardEntryData(4, "d", DateTime.DayCode * 100000 + 100, false),
-			new LeaderboardEntryData(5, "e", DateTime.DayCode * 100000 + 100, false),
-			new LeaderboardEntryData(6, "f", DateTime.DayCode * 100000 + 100, false),
-			new LeaderboardEntryData(7, "g", DateTime.DayCode * 100000 + 100, false),
-			new LeaderboardEntryData(8, "h", DateTime.DayCode * 100000 + 30, false),
+			new LeaderboardEntryData(3, "c", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 100, false),
+			new LeaderboardEntryData(4, "d", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 100, false),
+			new LeaderboardEntryData(5, "e", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 100, false),
+			new LeaderboardEntryData(6, "f", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 100, false),
+			new LeaderboardEntryData(7, "g", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 100, false),
+			new LeaderboardEntryData(8, "h", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 30, false),
 			new LeaderboardEntryData(9, "i", 20, false),
-			new LeaderboardEntryData(10, "g", DateTime.DayCode * 100000 + 10, false),
-			new LeaderboardEntryData(11, "j", DateTime.DayCode * 100000 + 5, false)
+			new LeaderboardEntryData(10, "g", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 10, false),
+			new LeaderboardEntryData(11, "j", DateTime.DayCode * MissionStats.SCORE_OFFSET_MULT + 5, false)
 		};
 		callback(entries);
 	}

@@ -22,7 +22,7 @@ public static class Extensions
     {
         var denominator = ((b.x - a.x) * (d.y - c.y)) - ((b.y - a.y) * (d.x - c.x));
         // Upper bound just below 1, so touching at endpoints does not count as crossing.
-        float f = 0.999f;
+        float upperBound = 0.999f;
 
         // Parallel or nearly parallel segments, including collinear overlaps, are reported as not
         // intersecting.
@@ -39,7 +39,7 @@ public static class Extensions
 
         // Example: a diagonal cross at the middle gives r = s = 0.5 and returns true; a shared
         // endpoint gives r near 0 or 1 and returns false.
-        if (r > Extensions.EPS && r < f && s > Extensions.EPS && s < f)
+        if (r > EPS && r < upperBound && s > EPS && s < upperBound)
         {
             return true;
         }

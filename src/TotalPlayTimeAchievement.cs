@@ -30,7 +30,7 @@ public class TotalPlayTimeAchievement : AchievementBase
     private void Check()
     {
         // Each tick adds a whole minute, so progress moves in steps of 60 seconds.
-        seconds += 60; // 1 minute
+        seconds += GameTime.MINUTE;
         Report(seconds / requiredSeconds);
     }
 
