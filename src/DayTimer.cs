@@ -16,10 +16,10 @@ public class DayTimer : MonoBehaviour
     {
         // Restarts the loop on every enable so it never runs twice.
         StopAllCoroutines();
-        StartCoroutine(UpdateRotine());
+        StartCoroutine(UpdateRoutine());
     }
 
-    private IEnumerator UpdateRotine()
+    private IEnumerator UpdateRoutine()
     {
         timer = new WaitForSecondsRealtime(1.0f);
 

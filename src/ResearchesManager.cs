@@ -172,15 +172,15 @@ public class ResearchesManager : MonoBehaviour
         // Shape is an object whose "researches" key holds the array. Load and LoadAdditive read
         // that key.
         JArray jArray = JArray.FromObject(researches);
-        var magicStrings = new JObject();
-        magicStrings.Add(RESEARCHES_SAVE_KEY, jArray);
+        var jsonData = new JObject();
+        jsonData.Add(RESEARCHES_SAVE_KEY, jArray);
 
-        return magicStrings.ToString();
+        return jsonData.ToString();
     }
 
     public void Load(string serializedData)
     {
-        JObject magicStrings = JObject.Parse(serializedData);
+        JObject jsonData = JObject.Parse(serializedData);
         // With TypeNameHandling.None, no type names in the saved text choose which types are
         // created.
         var settings = new JsonSerializerSettings
@@ -188,7 +188,7 @@ public class ResearchesManager : MonoBehaviour
             TypeNameHandling = TypeNameHandling.None
         };
 
-        var savedResearches = JsonConvert.DeserializeObject<ResearchData[]>(magicStrings[RESEARCHES_SAVE_KEY].ToString(), settings);
+        var savedResearches = JsonConvert.DeserializeObject<ResearchData[]>(jsonData[RESEARCHES_SAVE_KEY].ToString(), settings);
         // Matched by type. Saved types no longer listed are ignored, and listed researches missing
         // from the save keep their current state.
         foreach (ResearchData research in savedResearches)
@@ -203,13 +203,13 @@ public class ResearchesManager : MonoBehaviour
 
     public void LoadAdditive(string serializedData)
     {
-        JObject magicStrings = JObject.Parse(serializedData);
+        JObject jsonData = JObject.Parse(serializedData);
         var settings = new JsonSerializerSettings
         {
             TypeNameHandling = TypeNameHandling.None
         };
 
-        var savedResearches = JsonConvert.DeserializeObject<ResearchData[]>(magicStrings[RESEARCHES_SAVE_KEY].ToString(), settings);
+        var savedResearches = JsonConvert.DeserializeObject<ResearchData[]>(jsonData[RESEARCHES_SAVE_KEY].ToString(), settings);
         foreach (ResearchData research in savedResearches)
         {
             var currentResearch = researches.FirstOrDefault(r => r.type.Equals(research.type));

@@ -102,17 +102,17 @@ public class SteamLeaderboard : ILeaderboard
         // Slots whose entry fails the check below stay null, so callers must handle null elements.
         LeaderboardEntryData[] entriesData = new LeaderboardEntryData[pCallback.m_cEntryCount];
         Steamworks.LeaderboardEntry_t leaderBoardEntry;
-        int[] score = new int[0];
+        int[] details = new int[0];
        
         // The loop also reads index m_cEntryCount, one past the last entry.
         for (int i = 0; i <= pCallback.m_cEntryCount; i++)
         {
-            int[] score1 = new int[score.GetLength(0)];
-            Steamworks.SteamUserStats.GetDownloadedLeaderboardEntry(leaderboardEntries, i, out leaderBoardEntry, score1, score.GetLength(0));
+            int[] entryDetails = new int[details.GetLength(0)];
+            Steamworks.SteamUserStats.GetDownloadedLeaderboardEntry(leaderboardEntries, i, out leaderBoardEntry, entryDetails, details.GetLength(0));
 
             // An entry is kept only when it has no detail values, matching the zero-length buffer
             // passed above.
-            if (leaderBoardEntry.m_cDetails == score.GetLength(0) && leaderBoardEntry.m_steamIDUser.IsValid())
+            if (leaderBoardEntry.m_cDetails == details.GetLength(0) && leaderBoardEntry.m_steamIDUser.IsValid())
             {
                 entriesData[i] = new LeaderboardEntryData(leaderBoardEntry.m_nGlobalRank, SteamFriends.GetFriendPersonaName(leaderBoardEntry.m_steamIDUser), leaderBoardEntry.m_nScore, leaderBoardEntry.m_steamIDUser == SteamUser.GetSteamID());
             }
@@ -129,11 +129,11 @@ public class SteamLeaderboard : ILeaderboard
         LeaderboardEntryData entryData = LeaderboardEntryData.NONE;
 
         Steamworks.LeaderboardEntry_t leaderBoardEntry;
-        int[] score = new int[0];
-        int[] iscore = new int[score.GetLength(0)];
+        int[] details = new int[0];
+        int[] entryDetails = new int[details.GetLength(0)];
         if (pCallback.m_cEntryCount > 0)
         {
-            Steamworks.SteamUserStats.GetDownloadedLeaderboardEntry(leaderboardEntries, 0, out leaderBoardEntry, iscore, score.GetLength(0));
+            Steamworks.SteamUserStats.GetDownloadedLeaderboardEntry(leaderboardEntries, 0, out leaderBoardEntry, entryDetails, details.GetLength(0));
             entryData = new LeaderboardEntryData(leaderBoardEntry.m_nGlobalRank, SteamFriends.GetFriendPersonaName(leaderBoardEntry.m_steamIDUser), leaderBoardEntry.m_nScore, leaderBoardEntry.m_steamIDUser == SteamUser.GetSteamID());
         }
 

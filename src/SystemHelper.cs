@@ -8,11 +8,11 @@ public static class SystemHelper {
     /// </summary>
     public static float IOSVersion {
         get {
-            float f = -1.0F;
+            float version = -1.0F;
             var systemStr = SystemInfo.operatingSystem.Replace("iPhone OS ", String.Empty);
-            float.TryParse(systemStr.Split('.')[0], out f);
-            Debug.Log("[SystemHelper] IOS version: " + f);
-            return f;
+            float.TryParse(systemStr.Split('.')[0], out version);
+            Debug.Log("[SystemHelper] IOS version: " + version);
+            return version;
         }
     }
 }

@@ -17,7 +17,7 @@ public class TipData {
 public class TipsManager : MonoBehaviour {
     [SerializeField] private List<TipData> randomTips;
 
-    private int ind = -1;
+    private int index = -1;
 
     private void Start() { Shuffle(); }
 
@@ -27,11 +27,11 @@ public class TipsManager : MonoBehaviour {
     /// </summary>
     public TipData GetNextTip() {
         for (int i = 0; i < randomTips.Count; i++) {
-            ind = ind >= randomTips.Count - 1 ? 0 : ind + 1;
+            index = index >= randomTips.Count - 1 ? 0 : index + 1;
 
-            if (!randomTips[ind].IsAvailable) { continue; }
+            if (!randomTips[index].IsAvailable) { continue; }
 
-            return randomTips[ind];
+            return randomTips[index];
         }
 
         return null;
