@@ -27,11 +27,11 @@ namespace Host
             Engine.Reset(dataPath);
             Application.version = "1.20";
             Engine.LogHandler = (type, text) => output.WriteLine(text);
-            Physics2D.IgnoreLayerCollision(Prefabs.NOT_BUILDED_LAYER, Prefabs.NOT_BUILDED_LAYER);
-            Physics2D.IgnoreLayerCollision(Prefabs.BUILDED_LAYER, Prefabs.BUILDED_LAYER);
-            Physics2D.IgnoreLayerCollision(Prefabs.OBSTACLES_LAYER, Prefabs.OBSTACLES_LAYER);
-            Physics2D.IgnoreLayerCollision(Prefabs.OBSTACLES_LAYER, Prefabs.BUILDED_LAYER);
-            Physics2D.IgnoreLayerCollision(Prefabs.NOT_BUILDED_LAYER, Prefabs.SHIPS_LAYER);
+            Physics2D.IgnoreLayerCollision(Game.NOT_BUILDED_LAYER, Game.NOT_BUILDED_LAYER);
+            Physics2D.IgnoreLayerCollision(Game.BUILDED_LAYER, Game.BUILDED_LAYER);
+            Physics2D.IgnoreLayerCollision(Game.OBSTACLES_LAYER, Game.OBSTACLES_LAYER);
+            Physics2D.IgnoreLayerCollision(Game.OBSTACLES_LAYER, Game.BUILDED_LAYER);
+            Physics2D.IgnoreLayerCollision(Game.NOT_BUILDED_LAYER, Prefabs.SHIPS_LAYER);
 
             var prefabs = new Prefabs();
             var missions = new Missions(prefabs);

@@ -62,11 +62,11 @@ namespace Host
             managers.Add<MissionStats>();
             managers.Add<Leaderboards>();
             var inputs = managers.Add<WorldInputsManager>();
-            inputs.clickableObjects = (1 << Prefabs.BUILDED_LAYER) | (1 << Prefabs.SHIPS_LAYER);
-            inputs.draggableObjects = (1 << Prefabs.NOT_BUILDED_LAYER) | (1 << Prefabs.ABILITIES_LAYER);
+            inputs.clickableObjects = (1 << Game.BUILDED_LAYER) | (1 << Prefabs.SHIPS_LAYER);
+            inputs.draggableObjects = (1 << Game.NOT_BUILDED_LAYER) | (1 << Game.ABILITIES_LAYER);
             inputs.Set("cameraControls", game.camControls);
             managers.Add<GraphicsManager>().mainCamera = camera;
-            var audio = managers.Add<AudioManager>()
+            managers.Add<AudioManager>()
                 .Set("musicSource", Obj("Music", managers.transform).Add<AudioSource>())
                 .Set("soundSource", Obj("Sound", managers.transform).Add<AudioSource>())
                 .Set("musicTracks", new List<AudioClip> { new AudioClip { name = "calm" }, new AudioClip { name = "battle" } });

@@ -11,7 +11,8 @@ namespace Host
     /// </summary>
     public class Prefabs
     {
-        public const int BUILDED_LAYER = 8, NOT_BUILDED_LAYER = 9, OBSTACLES_LAYER = 10, SHIPS_LAYER = 11, ABILITIES_LAYER = 13;
+        /// <summary>The layer of ships; the game names its other layers in Game.</summary>
+        public const int SHIPS_LAYER = 11;
 
         public readonly List<ObjectData> objects = new List<ObjectData>();
         public readonly List<BaseBehaviour> factory = new List<BaseBehaviour>();
@@ -178,7 +179,7 @@ namespace Host
         /// feature when it has more levels.</summary>
         private T Node<T>(SpaceObjectType type, int level, float health, bool upgradable, System.Action<T, int> configure) where T : NodeBehaviour
         {
-            var go = Body(type + "_" + level, 0.5f, NOT_BUILDED_LAYER);
+            var go = Body(type + "_" + level, 0.5f, Game.NOT_BUILDED_LAYER);
             go.Add<Rigidbody2D>().isKinematic = true;
             var anchor = go.Add<AnchorPointBehaviour>();
             anchor.LocalPosition = new Vector3(0, 0.8f, 0);
@@ -338,7 +339,7 @@ namespace Host
             allyConvoy = Convoy(SpaceObjectType.ALLY_TRANSPORT_SHIP, Allegiance.ALLY);
             enemyConvoy = Convoy(SpaceObjectType.CARGO_SHIP, Allegiance.ENEMY);
 
-            retranslator = Space<SelectableSpaceObject>(Body("Retranslator", 0.6f, BUILDED_LAYER), SpaceObjectType.RETRANSLATOR, Allegiance.ALLY, 200);
+            retranslator = Space<SelectableSpaceObject>(Body("Retranslator", 0.6f, Game.BUILDED_LAYER), SpaceObjectType.RETRANSLATOR, Allegiance.ALLY, 200);
             retranslator.gameObject.Serialized();
             Data(SpaceObjectType.RETRANSLATOR, SpaceObjectCategoty.NONE, ResearchType.NONE, (0, 0, retranslator));
 
@@ -353,7 +354,7 @@ namespace Host
         {
             for (int i = 0; i < 2; i++)
             {
-                var go = Body("Asteroid" + i, 0.8f, BUILDED_LAYER);
+                var go = Body("Asteroid" + i, 0.8f, Game.BUILDED_LAYER);
                 var asteroid = Space<ResourceObject>(go, SpaceObjectType.RESOURCE_ASTEROID, Allegiance.NONE, 1000);
                 asteroid.resourceType = ResourceType.MINERAL;
                 var parts = new GameObject[4];
@@ -425,7 +426,7 @@ namespace Host
                 area.gameObject.Serialized();
 
                 var phantomObject = Engine.Prefab(type + "Phantom");
-                phantomObject.layer = ABILITIES_LAYER;
+                phantomObject.layer = Game.ABILITIES_LAYER;
                 phantomObject.Add<CircleCollider2D>().radius = 1;
                 var phantom = phantomObject.Add<Phantom>();
                 phantom.creatingArea = area;

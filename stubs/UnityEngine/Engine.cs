@@ -362,7 +362,7 @@ namespace UnityEngine
         public static void Send(GameObject go, string message, params object[] args)
         {
             foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
-                if (mb.awoken && !mb.destroyed) Send((object)mb, message, args);
+                if (mb.awoken && !mb.destroyed) Send(mb, message, args);
         }
 
         private static MethodInfo Find(Type type, string message, int argCount)
