@@ -67,12 +67,7 @@ public class EnemyWave : MonoBehaviour
         }
         isSpawning = false;
         // Every ship may already be destroyed while the last ones were still to come.
-        if (aliveEnemiesCount <= 0)
-        {
-            onWaveEnd?.Invoke();
-            HideWaveSignals();
-            Dispose();
-        }
+        EndWaveIfNoEnemyLeft();
     }
 
     private IEnumerator WaveTimer(float timer)
@@ -119,6 +114,11 @@ public class EnemyWave : MonoBehaviour
         aliveEnemiesCount--;
         enemy.onDestroy -= OnEnemyDestroyed;
 
+        EndWaveIfNoEnemyLeft();
+    }
+
+    private void EndWaveIfNoEnemyLeft()
+    {
         // The isSpawning check stops the wave from ending early if the first ships die while more
         // are still to come.
         if (!isSpawning && aliveEnemiesCount <= 0)
